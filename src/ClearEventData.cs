@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ClearEventData : MonoBehaviour {
+
+  void OnClick()
+  {
+    SaveManager.ClearCurrentEventStatusPerDriver();
+  }
+
+}

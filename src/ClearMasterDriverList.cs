@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ClearMasterDriverList : MonoBehaviour {
+
+  void OnEnable()
+  {
+  }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Rewired;
+
+public class GameplayGUI2 : MonoBehaviour
+{
+	
+}

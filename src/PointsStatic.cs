@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class PointsStatic {
+	
+	public static int points = 0;
+	
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Restart : MonoBehaviour {
+
+	public bool isFinal;
+
+	void OnClick()
+	{
+
+		SaveManager.SetCurrentEventStatusPerDriverRestart();
+		if (isFinal)
+		{
+			SaveManager.SetCurrentSeasonStatusPerDriverRestart();		
+		}
+	}
+
+}

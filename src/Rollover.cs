@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections;
+
+public class Rollover : MonoBehaviour {
+	bool wasColliding;
+	string[] tags = {"rock", "dirt"};
+
+	void OnEnable(){
+		EventManager.OnTurnAround+= new EventManager.TurnAroundShowHandler(Reset);
+		EventManager.OnReset+= new EventManager.ResetHandler(Reset);
+	}
+
+	void OnDisable(){
+		EventManager.OnTurnAround-= new EventManager.TurnAroundShowHandler(Reset);
+		EventManager.OnReset-= new EventManager.ResetHandler(Reset);
+	}
+
+	void Start () {
+		wasColliding = false;
+	}
+
+	void OnTriggerEnter (Collider col) {
+		if(Vector3Extensions.IsRightSideUp(transform) == false) {
+			foreach(string t in tags) {
+				if(wasColliding == false && col.tag == t) {
+					wasColliding = true;
+					StopCoroutine("DoTriggerStuff");
+					StartCoroutine(DoTriggerStuff());
+					break;
+				}
+			}
+		}
+	}
+
+	void OnTriggerExit (Collider col) {
+	}
+
+	IEnumerator DoTriggerStuff () {
+		yield return new WaitForSeconds(3f);
+		wasColliding = false;
+	}
+
+	void Reset(){
+	}
+
+	void Reset(bool buttonWasPressed){
+	}
+}

@@ -1,0 +1,137 @@
+using UnityEngine;
+using System.Collections;
+
+public class SaveCareer : MonoBehaviour
+{
+	public bool useButtonPress;
+	public bool thisRaceRestarted;
+	public bool thisRaceCompleted;
+
+	void OnClick()
+	{
+		if (useButtonPress)
+		{
+
+			StartCoroutine(SaveDelay());
+		}
+	}
+
+	void OnEnable()
+	{
+		if (!useButtonPress)
+		{
+			StartCoroutine(SaveDelay());
+		}
+	}
+
+	IEnumerator SaveDelay()
+	{
+		yield return new WaitForEndOfFrame();
+		Save();
+	}
+
+	private void Save()
+	{
+		if (thisRaceCompleted)
+		{
+			IncrementCareer(1);
+		}
+		else if (thisRaceRestarted)
+		{
+			IncrementCareer(-1);
+		}
+
+		SaveManager.SetSeason1(CareerManager.Season1Progress);
+		SaveManager.SetSeason2(CareerManager.Season2Progress);
+		SaveManager.SetSeason3(CareerManager.Season3Progress);
+		SaveManager.SetCurrentSeason(CareerManager.CareerProgress);
+	}
+
+	private void IncrementCareer(int amount)
+	{
+		
+
+		switch (CareerManager.CareerProgress)
+		{
+			case Season.Season_1:
+				int amount1 = (int)CareerManager.Season1Progress;
+
+				amount1 += amount;
+
+				if (amount1 > System.Enum.GetNames(typeof(Season1)).Length - 1)
+				{
+					amount1 = 1;
+					CareerManager.CareerProgress = Season.Season_2;
+					CareerManager.Season2Progress = (Season2)amount1;
+					CareerManager.Season1Progress = (Season1)amount1;
+					GameManager.isFinalOfSeries = true;
+				}
+				else if (amount1 < 1)
+				{
+					amount1 = System.Enum.GetNames(typeof(Season3)).Length - 1;
+					CareerManager.CareerProgress = Season.Season_3;
+					CareerManager.Season3Progress = (Season3)amount1;
+					CareerManager.Season1Progress = Season1.Stampede_1;
+				}
+				else
+				{
+					CareerManager.Season1Progress = (Season1)amount1;
+				}
+
+				break;
+			case Season.Season_2:
+				amount1 = (int)CareerManager.Season2Progress;
+
+				amount1 += amount;
+
+				if (amount1 > System.Enum.GetNames(typeof(Season2)).Length - 1)
+				{
+					amount1 = 1;
+					CareerManager.CareerProgress = Season.Season_3;
+					CareerManager.Season3Progress = (Season3)amount1;
+					CareerManager.Season2Progress = (Season2)amount1;
+
+					GameManager.isFinalOfSeries = true;
+				}
+				else if (amount1 < 1)
+				{
+					amount1 = System.Enum.GetNames(typeof(Season1)).Length - 1;
+					CareerManager.CareerProgress = Season.Season_1;
+					CareerManager.Season1Progress = (Season1)amount1;
+					CareerManager.Season2Progress = Season2.Stampede_1;
+				}
+				else
+				{
+					CareerManager.Season2Progress = (Season2)amount1;
+				}
+
+				break;
+			case Season.Season_3:
+				amount1 = (int)CareerManager.Season3Progress;
+
+				amount1 += amount;
+
+				if (amount1 > System.Enum.GetNames(typeof(Season3)).Length - 1)
+				{
+					amount1 = 1;
+					CareerManager.CareerProgress = Season.Season_1;
+					CareerManager.Season3Progress = (Season3)amount1;
+					CareerManager.Season1Progress = (Season1)amount1;
+					GameManager.isFinalOfSeries = true;
+				}
+				else if (amount1 < 1)
+				{
+					amount1 = System.Enum.GetNames(typeof(Season2)).Length - 1;
+					CareerManager.CareerProgress = Season.Season_2;
+					CareerManager.Season2Progress = (Season2)amount1;
+					CareerManager.Season3Progress = Season3.Stampede_1;
+				}
+				else
+				{
+					CareerManager.Season3Progress = (Season3)amount1;
+				}
+				break;
+		}
+	}
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SaveTruckUnlocks : MonoBehaviour
+{
+
+	void Start()
+	{
+
+	}
+
+	void Update()
+	{
+
+	}
+}

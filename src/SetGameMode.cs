@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SetGameMode : MonoBehaviour {
+	public GameModes gameMode;
+	
+	void OnEnable() {
+		GameManager.SelectedGameMode = this.gameMode;
+	}
+}

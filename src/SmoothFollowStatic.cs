@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class SmoothFollowStatic {
+
+	public static float targetHeight;
+	public static float distanceModifier;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StreamLevelSingle : MonoBehaviour
+{
+
+	void Start()
+	{
+		EventManager.FireSceneLoaded();
+	}
+}

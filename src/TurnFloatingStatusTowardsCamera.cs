@@ -1,0 +1,23 @@
+using UnityEngine;
+
+
+
+public class TurnFloatingStatusTowardsCamera : MonoBehaviour
+
+{
+
+    public TurnFloatingStatusTowardsCamera()
+        {
+        }
+
+    void Start()
+    {
+    
+    }
+    
+    void Update()
+    {
+    
+    }
+
+}

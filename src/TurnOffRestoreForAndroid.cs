@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TurnOffRestoreForAndroid : MonoBehaviour {
+
+	public TurnOffRestoreForAndroid()
+	{
+	}
+	
+	void OnEnable () 
+	{
+		if(Application.platform == RuntimePlatform.Android)
+		{
+			gameObject.SetActive(false);
+		}
+	}
+}
