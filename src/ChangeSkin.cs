@@ -114,8 +114,8 @@ public class ChangeSkin : MonoBehaviour
 			currentMaterial	= sxs2;
 			break;
 		case Vehicles.Side_X_Side_4:
-			currentSkins	= sxs2Skins;
-			currentMaterial	= sxs2;
+			currentSkins	= sxs4Skins;
+			currentMaterial	= sxs4;
 			break;
 
 		default:

@@ -30,7 +30,8 @@ public enum State {
     Next,
     Previous,
     Paused,
-    UnPaused
+    UnPaused,
+    None
 }
 
 public enum Levels {

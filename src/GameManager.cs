@@ -159,7 +159,7 @@ public static class GameManager
 		return length;
 	}
 	
-	public static string GetSelectedTrackName(bool forReadout)
+	public static string GetSelectedTrackName(bool isTicketRace)
 	{
 		string result = string.Empty;
 		switch(GameManager.SelectedLevel)
@@ -182,7 +182,7 @@ public static class GameManager
 			default:
 				break;
 		}
-		if(forReadout)
+		if(isTicketRace)
 		{
 			string[] words = result.Split('_');
 			//check to see if last one is a number.  Can't use last one becasue stampede 3 is Trail 1 of 2

@@ -14,7 +14,7 @@ public class GetDrivers : MonoBehaviour
 
     void OnEnable()
     {
-        if (GameManager.SelectedGameMode == GameMode.Career)
+        if (GameManager.SelectedGameMode == GameModes.Career)
         {
             CpuRaceResults.MasterDriverList.Clear();
             CpuRaceResults.MasterDriverList.AddRange(CpuRaceResults.CreateDriverList());
