@@ -1,0 +1,49 @@
+// Stand-in for the Prime31 Play Game Services plug-in: a sign-in service, not rebuilt. Each call
+// prints what it was asked (`gpgs: unlockAchievement ID`); nothing ever signs in.
+using UnityEngine;
+
+public enum GPGToastPlacement
+{
+	TOP,
+	BOTTOM,
+	CENTER,
+	GPG_TOAST_TOP,
+	GPG_TOAST_BOTTOM
+}
+
+public enum GPGLeaderboardTimeScope
+{
+	Unknown,
+	Today,
+	ThisWeek,
+	AllTime
+}
+
+public static class PlayGameServices
+{
+	static void Asked(string what)
+	{
+		Host.Print("gpgs: " + what);
+	}
+
+	public static void init(string clientId, bool requestAppStateScope, bool fetchMetadataAfterAuthentication, bool pauseUnityWhileShowingFullScreenViews)
+	{
+		Asked("init " + clientId);
+	}
+
+	public static void enableDebugLog(bool shouldEnable) { Asked("enableDebugLog " + shouldEnable); }
+
+	public static void setAchievementToastSettings(GPGToastPlacement placement, int offset) { Asked("setAchievementToastSettings " + placement + " " + offset); }
+
+	public static void authenticate() { Asked("authenticate"); }
+
+	public static void unlockAchievement(string achievementId, bool showsCompletionNotification) { Asked("unlockAchievement " + achievementId); }
+
+	public static void showAchievements() { Asked("showAchievements"); }
+
+	public static void showLeaderboard(string leaderboardId, GPGLeaderboardTimeScope timeScope) { Asked("showLeaderboard " + leaderboardId + " " + timeScope); }
+
+	public static void showLeaderboards() { Asked("showLeaderboards"); }
+
+	public static void submitScore(string leaderboardId, long score) { Asked("submitScore " + leaderboardId + " " + score); }
+}
