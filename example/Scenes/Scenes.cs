@@ -1,0 +1,14 @@
+// The scene table, in build order, and the prefab placeholders that Resources.Load finds.
+using UnityEngine;
+
+namespace Example
+{
+	public static class Scenes
+	{
+		public static void Register()
+		{
+			Host.RegisterScene("Splash", SplashScene.Build);
+			Host.RegisterScene("MainMenu", MainMenuScene.Build);
+		}
+	}
+}
