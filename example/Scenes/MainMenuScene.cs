@@ -16,9 +16,10 @@ namespace Example
 			GameObject intro = Panel("Intro", root, false);
 			Label(intro, "Welcome", "WELCOME TO THE OFF-ROAD SERIES");
 			GameObject main = Panel("Main", root, false);
-			Ticker(main, "Vehicle Ticker", TickerEffectForTruckAndLevels.KindOfText.Vehicle);
-			Ticker(main, "Level Ticker", TickerEffectForTruckAndLevels.KindOfText.Level);
-			Ticker(main, "Track Ticker", TickerEffectForTruckAndLevels.KindOfText.Track);
+			GameObject status = Obj("Status", root);
+			Ticker(status, "Vehicle Ticker", TickerEffectForTruckAndLevels.KindOfText.Vehicle);
+			Ticker(status, "Level Ticker", TickerEffectForTruckAndLevels.KindOfText.Level);
+			Ticker(status, "Track Ticker", TickerEffectForTruckAndLevels.KindOfText.Track);
 
 			MainMenuLoad load = Obj("Main Menu Load").Add<MainMenuLoad>();
 			load.splash = intro;
