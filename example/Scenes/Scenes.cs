@@ -9,6 +9,8 @@ namespace Example
 		{
 			Host.RegisterScene("Splash", SplashScene.Build);
 			Host.RegisterScene("MainMenu", MainMenuScene.Build);
+			Truck.Register();
+			Track.Register();
 		}
 	}
 }
