@@ -11,6 +11,7 @@ namespace Example
 			Host.RegisterScene("MainMenu", MainMenuScene.Build);
 			Truck.Register();
 			Track.Register();
+			VehicleSelectView.Register();
 		}
 	}
 }
