@@ -398,6 +398,7 @@ public class PlayerCar1 : MonoBehaviour {
 	}
 
 	void ClearWheelsInContact() {
+		wheelsInContact.Clear();
 	}
 
 	void ShiftGears() {
@@ -613,6 +614,9 @@ public class PlayerCar1 : MonoBehaviour {
 	}
 
 	void WheelsInContact(int contact) {
+		if(!wheelsInContact.Contains(contact)) {
+			wheelsInContact.Add(contact);
+		}
 	}
 
 	void Paused(bool isPaused){
