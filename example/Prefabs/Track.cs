@@ -1,8 +1,9 @@
 // Prefab placeholder of a time-trial track (Resources "VALMELIA/<track name>"): the track rig.
 // The course runs from the start gate at z = 0 toward +z, which is where a spawned truck heads;
 // three gates numbered from 1 stand on the way to the FinishGate at z = 200. The ground's top is
-// at y = 0; the beginStopper wall stands just behind the start. Gates are triggers on the Ignore
-// Raycast layer, so the recover and repair ray casts find only the ground and the wall.
+// at y = 0; the beginStopper wall stands just behind the start, from z = -2.5 back to -5.5, under
+// the rearmost recover and repair ray casts from a truck at the start. Gates are triggers on the
+// Ignore Raycast layer, so those ray casts find only the ground and the wall.
 using UnityEngine;
 using static Example.Build;
 
@@ -35,8 +36,8 @@ namespace Example
 			GameObject ground = Obj("Ground", root).At(0f, -1f, Length / 2f);
 			Box(ground, 40f, 2f, Length + 40f);
 
-			GameObject stopper = Obj("Begin Stopper", root).Tagged("beginStopper").At(0f, 2f, -3f);
-			Box(stopper, 20f, 6f, 1f);
+			GameObject stopper = Obj("Begin Stopper", root).Tagged("beginStopper").At(0f, 2f, -4f);
+			Box(stopper, 20f, 6f, 3f);
 			return root;
 		}
 

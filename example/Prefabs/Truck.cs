@@ -1,8 +1,9 @@
 // Prefab placeholder of a vehicle (Resources "Models/<Vehicles name>"): the truck rig. The root
-// holds the Rigidbody, the ConfigurableJoint that ties it to the scene's vehicle holder and
-// PlayerCar1; the chassis child holds the body collider and the Gate Triggerer that crosses the
-// gates; four wheels on drive joints, four suspension joints, the brake lights, the smoke, fire
-// and exhaust emitters and the suspension squeak. The truck is on the "car" layer, away from the
+// holds the Rigidbody, the ConfigurableJoint that ties it to the scene's vehicle holder,
+// PlayerCar1 and Rollover; the chassis child holds the body collider, whose Damage counts hard
+// hits, and the Gate Triggerer that crosses the gates; four wheels on drive joints, four
+// suspension joints, the brake lights, the smoke, fire and exhaust emitters and the suspension
+// squeak. The truck is on the "car" layer, away from the
 // ground's ray casts.
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,9 +23,11 @@ namespace Example
 			root.Add<Rigidbody>().mass = 1500f;
 			root.Add<ConfigurableJoint>();
 			PlayerCar1 car = root.Add<PlayerCar1>();
+			root.Add<Rollover>();
 
 			GameObject chassis = Obj("chassis", root).OnLayer(CarLayer).Tagged("car");
 			Box(chassis, 2f, 1f, 4f);
+			chassis.Add<Damage>().damageSound = Audio(chassis, "crash");
 			GameObject triggerer = Obj("Gate Triggerer", chassis).OnLayer(CarLayer);
 			Box(triggerer, 2f, 2f, 4f).isTrigger = true;
 

@@ -9,9 +9,12 @@ namespace Example
 		{
 			Host.RegisterScene("Splash", SplashScene.Build);
 			Host.RegisterScene("MainMenu", MainMenuScene.Build);
+			Host.RegisterScene("Loading", LoadingScene.Build);
+			Host.RegisterScene("Master Level", MasterLevelScene.Build);
 			Truck.Register();
 			Track.Register();
 			VehicleSelectView.Register();
+			LoadingScene.Register();
 		}
 	}
 }
