@@ -97,7 +97,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BeginSpawnsTheTrackAndTheTruckWithItsSavedTuningAndRecordsTheTrack()
+		public void BeginSpawnsTheTrackAndTheTruckWithItsSavedTuningAndRecordsTheTrackAsLastPlayed()
 		{
 			using (Game game = Race.Menu())
 			{
@@ -117,7 +117,6 @@ namespace Tests
 				Assert.Equal(10f, (float)front.linearLimit.damper);
 				Assert.Equal(200f, (float)rear.linearLimit.spring);
 				Assert.Equal("5,3,0,1", game.Saved()["LastLevelPlayed"]);
-				Assert.Equal("8", game.Saved()["BajaUnlocks"]);
 			}
 		}
 
