@@ -37,6 +37,10 @@ public class UICheckbox : MonoBehaviour
 	/// <summary>When set, checking this box unchecks the other boxes under that root.</summary>
 	public Transform radioButtonRoot;
 
+	/// <summary>Sent the message functionName (with the new state) on every change.</summary>
+	public GameObject eventReceiver;
+	public string functionName = "OnActivate";
+
 	[SerializeField] bool mChecked;
 
 	public bool isChecked
@@ -48,7 +52,11 @@ public class UICheckbox : MonoBehaviour
 				foreach (UICheckbox other in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
 					if (other != this)
 						other.mChecked = false;
+			if (value == mChecked)
+				return;
 			mChecked = value;
+			if (eventReceiver && !string.IsNullOrEmpty(functionName))
+				eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
