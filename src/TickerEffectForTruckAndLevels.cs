@@ -45,7 +45,7 @@ public class TickerEffectForTruckAndLevels : MonoBehaviour
             lastText = GetText();
         }
         
-        if(textHolder.Length<(maxWidthInCharacters*100))
+        while(textHolder.Length<(maxWidthInCharacters*100))
         {
             textHolder+=GetText() + delineator;
         }
