@@ -83,8 +83,9 @@ namespace Tests
 				Assert.Contains("Tutorial1", game.Run("wait 0.5"));
 				game.Call("SaveManager", "SetTutorialShown");
 				Assert.Contains("Loading", game.Run("tap \"Race Career\"\nwait 0.5"));
-				Assert.Contains("Loading", game.Run("tap Back\ntap \"Time Trials\"\ntap Next\ntap \"Race Time Trial\""));
 			}
+			using (Game game = new Game())
+				Assert.Contains("Loading", game.Run("wait 4\ntap Continue\ntap \"Time Trials\"\ntap Next\ntap \"Race Time Trial\""));
 		}
 
 		[Fact]

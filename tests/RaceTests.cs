@@ -20,7 +20,8 @@ namespace Tests
 			return game;
 		}
 
-		/// <summary>What the time trials' Race button (LoadGameplay) does.</summary>
+		/// <summary>What the time trials' Race button (LoadGameplay) does, without the menu's
+		/// vehicle screen, which sends a locked vehicle back to Stock.</summary>
 		public static Game Load(Game game)
 		{
 			game.SetStatic("GameManager", "isFromGameplay", false);
@@ -66,9 +67,9 @@ namespace Tests
 		[Fact]
 		public void TheRaceLoadsBehindATipAndMainMenuGoesBackThroughTheLoadingScene()
 		{
-			using (Game game = Race.Load(Race.Menu()))
+			using (Game game = Race.Menu())
 			{
-				string shown = game.Run("wait 0.07");
+				string shown = game.Run("tap Continue\ntap \"Time Trials\"\ntap Next\ntap \"Race Time Trial\"\nwait 0.03");
 				Assert.True(shown.IndexOf("scene: Loading") < shown.IndexOf("scene: Master Level"));
 				var screen = game.Look();
 				Assert.Contains(screen["Loading/Tip"], (System.Collections.Generic.IEnumerable<string>)game.Static("DynamicContentManager", "tipsItems"));
