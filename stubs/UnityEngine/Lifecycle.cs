@@ -149,6 +149,10 @@ namespace UnityEngine
 		{
 			foreach (Transform child in go.transform.children.ToArray())
 				DestroyGameObject(child.gameObject);
+			// As in Unity, every script is disabled before any is destroyed, so OnDisable still finds
+			// the object's other components.
+			foreach (Component c in go.components.ToArray())
+				Disable(c as MonoBehaviour);
 			foreach (Component c in go.components.ToArray())
 				if (!(c is Transform))
 					DestroyComponent(c);
@@ -160,16 +164,21 @@ namespace UnityEngine
 			Host.gameObjects.Remove(go);
 		}
 
+		static void Disable(MonoBehaviour b)
+		{
+			if (!(b is null) && b.enabledState)
+			{
+				b.enabledState = false;
+				CallIfPresent(b, "OnDisable");
+			}
+		}
+
 		static void DestroyComponent(Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
 			if (!(b is null))
 			{
-				if (b.enabledState)
-				{
-					b.enabledState = false;
-					CallIfPresent(b, "OnDisable");
-				}
+				Disable(b);
 				Coroutines.Stop(b, null);
 				if (b.awoken)
 					CallIfPresent(b, "OnDestroy");
