@@ -81,8 +81,11 @@ namespace Tests
 				game.Run("wait 4\ntap Continue\ntap Career");
 				Assert.DoesNotContain("Tutorial1", game.Run("tap \"Race Career\""));
 				Assert.Contains("Tutorial1", game.Run("wait 0.5"));
+			}
+			using (Game game = new Game())
+			{
 				game.Call("SaveManager", "SetTutorialShown");
-				Assert.Contains("Loading", game.Run("tap \"Race Career\"\nwait 0.5"));
+				Assert.Contains("Loading", game.Run("wait 4\ntap Continue\ntap Career\ntap \"Race Career\"\nwait 0.5"));
 			}
 			using (Game game = new Game())
 				Assert.Contains("Loading", game.Run("wait 4\ntap Continue\ntap \"Time Trials\"\ntap Next\ntap \"Race Time Trial\""));

@@ -1,6 +1,6 @@
 // Shared builders of the race UI, for the Master Level scene and the tutorial: the loading overlay
-// with its tip, the buttons that change the race's state, the HUD with its digit labels, the touch
-// controls in gameplay mode and the recover menu (recover, repair and reverse buttons).
+// with its tip, the buttons that change the race's (or the tutorial's) state, the HUD with its digit
+// labels, the touch controls in gameplay mode and the recover menu (recover, repair and reverse buttons).
 using System.Collections.Generic;
 using UnityEngine;
 using static Example.Build;
@@ -27,6 +27,15 @@ namespace Example
 			return button;
 		}
 
+		/// <summary>A button that puts the tutorial into another state.</summary>
+		public static ChangeStateButtonTutorial StateButton(GameObject parent, string name, State state, GameStateTutorial gameState)
+		{
+			ChangeStateButtonTutorial button = Button(parent, name).gameObject.Add<ChangeStateButtonTutorial>();
+			button.changeToState = state;
+			button.gameplay = gameState;
+			return button;
+		}
+
 		/// <summary>The touch controls in gameplay mode: the chosen layout's Throttle and Brake
 		/// sliders drive the truck.</summary>
 		public static Controls GameplayControls(GameObject parent)
@@ -41,22 +50,35 @@ namespace Example
 		/// that flash) and the reverse button.</summary>
 		public static GameObject RecoverMenu(GameObject parent, GameState gameState, out SwapSpriteOnClick recover, out SwapSpriteOnClick repair)
 		{
+			return RecoverMenu<Reset>(parent, gameState, out recover, out repair);
+		}
+
+		/// <summary>The tutorial's recover menu: the same buttons, with ResetTutorial.</summary>
+		public static GameObject RecoverMenu(GameObject parent, GameStateTutorial gameState, out SwapSpriteOnClick recover, out SwapSpriteOnClick repair)
+		{
+			return RecoverMenu<ResetTutorial>(parent, gameState, out recover, out repair);
+		}
+
+		static GameObject RecoverMenu<T>(GameObject parent, MonoBehaviour gameState, out SwapSpriteOnClick recover, out SwapSpriteOnClick repair) where T : MonoBehaviour
+		{
 			GameObject menu = Obj("Menu Recover", parent, false);
-			recover = ResetButton(menu, "RecoverButton", "recover", false, gameState);
-			repair = ResetButton(menu, "Repair", "repair", true, gameState);
+			recover = ResetButton<T>(menu, "RecoverButton", "recover", false, gameState);
+			repair = ResetButton<T>(menu, "Repair", "repair", true, gameState);
 			GameObject reverse = Obj("Reverse", menu);
 			reverse.Add<BoxCollider>();
 			reverse.Add<Reverse>();
 			return menu;
 		}
 
-		static SwapSpriteOnClick ResetButton(GameObject parent, string name, string sprite, bool isRepair, GameState gameState)
+		static SwapSpriteOnClick ResetButton<T>(GameObject parent, string name, string sprite, bool isRepair, MonoBehaviour gameState) where T : MonoBehaviour
 		{
 			GameObject go = Obj(name, parent);
 			go.Add<BoxCollider>();
-			Reset reset = go.Add<Reset>();
-			reset.isRepair = isRepair;
-			reset.gameState = gameState;
+			// Reset and ResetTutorial have the same two fields, as the inspector sets them, but no
+			// common type.
+			T reset = go.Add<T>();
+			typeof(T).GetField("isRepair").SetValue(reset, isRepair);
+			typeof(T).GetField("gameState").SetValue(reset, gameState);
 			SwapSpriteOnClick swap = go.Add<SwapSpriteOnClick>();
 			swap.sprite = go.Add<UISprite>();
 			swap.sprite.spriteName = swap.spriteName_Off = sprite + " off";

@@ -11,6 +11,7 @@ namespace Example
 			Host.RegisterScene("MainMenu", MainMenuScene.Build);
 			Host.RegisterScene("Loading", LoadingScene.Build);
 			Host.RegisterScene("Master Level", MasterLevelScene.Build);
+			Host.RegisterScene("Tutorial1", TutorialScene.Build);
 			Truck.Register();
 			Track.Register();
 			VehicleSelectView.Register();
