@@ -25,13 +25,13 @@ public class ClearSeasonData : MonoBehaviour {
         break;
 
       case Season.Season_1:
+        SaveManager.SetSeasonFirsts(Season.Season_3, CareerManager.CurrentSeasonPlace);
         AchievementManager.CompleteSeason3();
         if (CareerManager.CurrentSeasonPlace == 1)
         {
           AchievementManager.CompleteSeason3InFirst();
           AchievementManager.CompleteAllThreeSeasonsInFirst();
         }
-        SaveManager.SetSeasonFirsts(Season.Season_3, CareerManager.CurrentSeasonPlace);
         break;
     }
 

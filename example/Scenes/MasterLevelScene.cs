@@ -53,8 +53,7 @@ namespace Example
 			MainMenuButton(state.Paused);
 
 			state.FinishedTimeTrials = TimeTrialResults(root, parTimes, state);
-			// The career's result panels come with the career.
-			state.FinishedCareer = Panel("Finished Career", root, false);
+			state.FinishedCareer = CareerResults.Build(root, parTimes, state);
 
 			Obj("Points").Add<Points>();
 			Obj("GUI Start Finish");

@@ -11,6 +11,7 @@ namespace Example
 			Host.RegisterScene("MainMenu", MainMenuScene.Build);
 			Host.RegisterScene("Loading", LoadingScene.Build);
 			Host.RegisterScene("Master Level", MasterLevelScene.Build);
+			Host.RegisterScene("Vehicle Unlock", UnlockScene.Build);
 			Truck.Register();
 			Track.Register();
 			VehicleSelectView.Register();
