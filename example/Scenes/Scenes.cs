@@ -12,6 +12,7 @@ namespace Example
 			Host.RegisterScene("Loading", LoadingScene.Build);
 			Host.RegisterScene("Master Level", MasterLevelScene.Build);
 			Host.RegisterScene("Tutorial1", TutorialScene.Build);
+			Host.RegisterScene("Vehicle Unlock", UnlockScene.Build);
 			Truck.Register();
 			Track.Register();
 			VehicleSelectView.Register();
