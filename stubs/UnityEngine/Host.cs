@@ -1,6 +1,6 @@
 // The host side of the engine stand-in: what the Unity player itself does around the scripts.
-// It keeps the objects, runs frames (Start, FixedUpdate, Update, coroutines, LateUpdate, end of
-// frame, pending destroys, scene loads), holds the scene table and the prefab placeholders that
+// It keeps the objects, runs frames (Start, FixedUpdate, Update, coroutines, LateUpdate, camera
+// renders, end of frame, pending destroys, scene loads), holds the scene table and the prefab placeholders that
 // the example registers, and prints what the player shows.
 using System;
 using System.Collections.Generic;
@@ -177,12 +177,24 @@ namespace UnityEngine
 			Coroutines.Resume(Phase.Coroutines);
 			phase = Phase.Late;
 			Lifecycle.RunPhase("LateUpdate");
+			Render();
 			phase = Phase.EndOfFrame;
 			Coroutines.Resume(Phase.EndOfFrame);
 			FlushDestroys();
 			ProcessLoads();
 			phase = Phase.Idle;
 			Input.EndFrame();
+		}
+
+		/// <summary>Each active, enabled camera renders: OnPreCull, then OnPostRender, to its object.</summary>
+		static void Render()
+		{
+			foreach (GameObject go in ActiveObjects())
+			{
+				Camera camera = go.GetComponent<Camera>();
+				if (camera && camera.enabled)
+					camera.Render();
+			}
 		}
 
 		static void FlushDestroys()

@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics: colliders, rigidbodies, joints and ray casts. Nothing is
 // simulated: a rigidbody keeps the velocity it is given, and contacts happen when the host says
 // so. Physics.Raycast really tests the ray against the active box, sphere and mesh (bounds)
-// colliders on the masked layers and returns the nearest hit.
+// colliders on the masked layers and returns the nearest hit; as in Unity, a collider that the
+// ray starts inside is not hit.
 using System;
 using System.Collections.Generic;
 
@@ -159,7 +160,8 @@ namespace UnityEngine
 			Bounds local = LocalBounds;
 			float localDistance;
 			int axis;
-			if (!local.IntersectRay(new Ray(localOrigin, localDir), out localDistance, out axis))
+			// As in Unity, a ray that starts inside a collider does not hit it.
+			if (local.Contains(localOrigin) || !local.IntersectRay(new Ray(localOrigin, localDir), out localDistance, out axis))
 				return false;
 			float distance = localDistance / scale;
 			if (distance > maxDistance)
@@ -213,7 +215,7 @@ namespace UnityEngine
 			Vector3 oc = ray.origin - c;
 			float b = Vector3.Dot(oc, ray.direction);
 			float disc = b * b - (oc.sqrMagnitude - r * r);
-			if (disc < 0f)
+			if (disc < 0f || oc.sqrMagnitude < r * r)
 				return false;
 			float root = (float)Math.Sqrt(disc);
 			float t = -b - root;
