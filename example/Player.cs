@@ -125,14 +125,16 @@ namespace Example
 						break;
 					}
 				case "drag":
-					Input.AddTouch(new Touch
 					{
-						position = new Vector2(Number(a[0]), Number(a[1])),
-						deltaPosition = new Vector2(Number(a[2]), Number(a[3])),
-						phase = TouchPhase.Moved
-					});
-					Host.Frame();
-					break;
+						Vector2 at = new Vector2(Number(a[0]), Number(a[1]));
+						Input.AddTouch(new Touch { position = at, deltaPosition = new Vector2(Number(a[2]), Number(a[3])), phase = TouchPhase.Moved });
+						// The object under the finger is told where on it the finger is.
+						RaycastHit hit;
+						if (Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(at), out hit))
+							hit.collider.gameObject.SendMessage("OnDrag", new Vector3(hit.textureCoord.x, hit.textureCoord.y, 0f), SendMessageOptions.DontRequireReceiver);
+						Host.Frame();
+						break;
+					}
 				case "enter": Trigger(Named(a[0]), Named(a[1]), "OnTriggerEnter"); break;
 				case "exit": Trigger(Named(a[0]), Named(a[1]), "OnTriggerExit"); break;
 				case "hit": Hit(Named(a[0]), Named(a[1]), Number(a[2])); break;
