@@ -131,6 +131,7 @@ public class PlayerCar1 : MonoBehaviour {
 		EventManager.OnNextTrack+= new EventManager.NextTrackHandler(OnNextTrack);
 		EventManager.OnPreviousTrack+= new EventManager.PreviousTrackHandler(OnPreviousTrack);
 		EventManager.OnDamage+= new EventManager.DamageHandler(OnDamage);
+		SendMessage("SetMaxRPM", MaxEngineRPM, SendMessageOptions.DontRequireReceiver);
 
 		if(GameManager.ProMode == OptionsOnOff.On && GameManager.inMenu == false) {
 			this.rigidbody.angularDrag = 0;
