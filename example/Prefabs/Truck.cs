@@ -3,17 +3,18 @@
 // PlayerCar1 and Rollover; the chassis child holds the body collider, whose Damage counts hard
 // hits, and the Gate Triggerer that crosses the gates; four wheels on drive joints, four
 // suspension joints, the brake lights, the smoke, fire and exhaust emitters and the suspension
-// squeak. The truck is on the "car" layer, away from the
-// ground's ray casts.
+// squeak. The truck is on the "car" layer and its wheels on the tyre layer, away from the
+// ground's ray casts. TruckParts.cs adds the effects, sound, winch, cameras and suspension parts.
 using System.Collections.Generic;
 using UnityEngine;
 using static Example.Build;
 
 namespace Example
 {
-	public static class Truck
+	public static partial class Truck
 	{
 		public const int CarLayer = 9;
+		public const int TireLayer = 8;
 
 		public static readonly string[] Corners = { "Front Left", "Front Right", "Rear Left", "Rear Right" };
 
@@ -47,7 +48,7 @@ namespace Example
 				susp.Add<ConfigurableJoint>().connectedBody = root.GetComponent<Rigidbody>();
 				(i < 2 ? car.frontSusp : car.rearSusp).Add(susp);
 
-				wheels[i] = Obj(Corners[i] + " Wheel", root).OnLayer(CarLayer).At(x, -0.5f, z);
+				wheels[i] = Obj(Corners[i] + " Wheel", root).OnLayer(TireLayer).At(x, -0.5f, z);
 				wheels[i].Add<Rigidbody>().mass = 20f;
 				wheels[i].Add<SphereCollider>().radius = 0.5f;
 				ConfigurableJoint drive = wheels[i].Add<ConfigurableJoint>();
@@ -66,6 +67,7 @@ namespace Example
 			car.GearRatioForTorque = new[] { 3f, 2.2f, 1.6f, 1.2f, 1f };
 			car.GearRatioForSpeed = new[] { 0.4f, 0.6f, 0.8f, 1f, 1.2f };
 			car.GearRatioForRPM = new[] { 1f, 1.6f, 2.4f, 3.4f, 4.6f };
+			Parts(vehicle, root, chassis, car, wheels);
 			return root;
 		}
 
