@@ -53,6 +53,19 @@ namespace Example
 			paint.rockBuggy = Paint("Rock Buggy", out paint.rockBuggySkins);
 			paint.sxs2 = Paint("SXS2", out paint.sxs2Skins);
 			paint.sxs4 = Paint("SXS4", out paint.sxs4Skins);
+			ColourPicker(screen);
+		}
+
+		/// <summary>The paint panel's colour picker: the hue strip, whose drags send the hue to its
+		/// siblings, the picker that takes it, and a receiver of the picked colour.</summary>
+		static void ColourPicker(GameObject screen)
+		{
+			GameObject picker = Obj("Colour Picker", screen);
+			GameObject hue = Obj("Hue", picker).At(0f, 0.3f, 1f);
+			Box(hue, 1f, 0.1f, 0.01f);
+			hue.Add<ColorHuePicker>();
+			Obj("Colour Box", picker).Add<ColorPickerBox>();
+			Obj("Colour", picker).Add<ExampleColorReceiver>();
 		}
 
 		static GameObject Locked(GameObject screen, string name, string text)

@@ -51,6 +51,7 @@ namespace Example
 			RaceUi.StateButton(state.Paused, "Resume", State.UnPaused, state);
 			RaceUi.StateButton(state.Paused, "Restart", State.Restart, state);
 			MainMenuButton(state.Paused);
+			RaceCameras.Build(root, holder, state.Paused);
 
 			state.FinishedTimeTrials = TimeTrialResults(root, parTimes, state);
 			// The career's result panels come with the career.
