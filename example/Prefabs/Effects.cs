@@ -1,5 +1,5 @@
 // Scene-referenced prefabs: the spark and dirt bursts that the trucks' Spark_Controller clones
-// into its pools, each a stopped particle system.
+// into its pools, each a stopped particle system (the spark also marked by Sparks).
 using UnityEngine;
 using static Example.Build;
 
@@ -9,14 +9,16 @@ namespace Example
 	{
 		static Transform spark, dirt;
 
-		public static Transform Spark { get { return spark ?? (spark = Burst("Spark")); } }
+		public static Transform Spark { get { return spark ?? (spark = Burst("Spark", true)); } }
 
-		public static Transform Dirt { get { return dirt ?? (dirt = Burst("Dirt Spray")); } }
+		public static Transform Dirt { get { return dirt ?? (dirt = Burst("Dirt Spray", false)); } }
 
-		static Transform Burst(string name)
+		static Transform Burst(string name, bool sparks)
 		{
 			GameObject go = Obj(name, Host.AssetRoot);
 			go.Add<ParticleSystem>();
+			if (sparks)
+				go.Add<Sparks>();
 			return go.transform;
 		}
 	}
