@@ -42,8 +42,9 @@ namespace Example
 			GameObject helmet = Obj("Helmet", root).At(-0.4f, 0.8f, 0f);
 			helmet.Add<Rigidbody>().mass = 5f;
 			helmet.Add<ConfigurableJoint>().connectedBody = root.GetComponent<Rigidbody>();
-			helmet.Add<HelmtCam>().helmetCam = Camera("Helmet Camera", helmet);
-			helmet.GetComponent<HelmtCam>().helmetCam.gameObject.SetActive(false);
+			Camera helmetCamera = Camera("Helmet Camera", helmet);
+			helmetCamera.gameObject.SetActive(false);
+			helmet.Add<HelmtCam>().helmetCam = helmetCamera;
 
 			CharacterShadow shadow = Obj("Shadow", root).Add<CharacterShadow>();
 			shadow.character = body;
