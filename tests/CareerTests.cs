@@ -90,7 +90,7 @@ namespace Tests
 		[Fact]
 		public void TheCareerMovesOnAndContinueOpensNextRaceOrAtTheEventsEndItsStandingsWithPoints()
 		{
-			// King of the Valleys 1, then 2, which ends the event; the next is King of the Hammers' long Outer Limits.
+			// King of the Valleys 1, then 2, which ends the event; the next is KOH's long Outer Limits.
 			using (Game game = Career.Race(1, 5))
 			{
 				game.Run(Career.Finish);

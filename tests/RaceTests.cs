@@ -87,7 +87,7 @@ namespace Tests
 		[Theory]
 		[InlineData(4, 5)]
 		[InlineData(5, 6)]
-		public void LongKingOfTheHammersTracksAndTrackSixAskForPatience(int level, int track)
+		public void LongKohTracksAndTrackSixAskForPatience(int level, int track)
 		{
 			using (Game game = Race.Menu(level, track))
 			{

@@ -39,7 +39,7 @@ namespace Example
 			events.stampedeSticker = Series(events, "Stampede", events.stampede);
 			events.badlandsSticker = Series(events, "Badlands", events.badlands);
 			events.valleysSticker = Series(events, "King Of The Valleys", events.valleys);
-			events.kohSticker = Series(events, "King Of The Hammers", events.koh);
+			events.kohSticker = Series(events, "KOH", events.koh);
 
 			Ticker(screen, "Next Race Ticker", TickerEffectForTruckAndLevels.KindOfText.CareerNextRace);
 			Ticker(screen, "Season Ticker", TickerEffectForTruckAndLevels.KindOfText.Season);

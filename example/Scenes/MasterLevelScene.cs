@@ -79,7 +79,7 @@ namespace Example
 			labels.valleysSticker = Sprite(group, "Valleys Sticker", "valleys");
 			labels.valleys.Add(Label(group, "Valleys Event", "KING OF THE VALLEYS"));
 			labels.kohSticker = Sprite(group, "KOH Sticker", "koh");
-			labels.koh.Add(Label(group, "KOH Event", "KING OF THE HAMMERS"));
+			labels.koh.Add(Label(group, "KOH Event", "KOH"));
 		}
 
 		/// <summary>The suspension tuning panel, opened from the begin panel's Tune button and
