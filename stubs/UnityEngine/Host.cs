@@ -143,9 +143,7 @@ namespace UnityEngine
 				pendingOperations.RemoveAt(0);
 				if (!load.Value)
 				{
-					foreach (GameObject go in gameObjects.ToArray())
-						if (!go.destroyed && go.transform.parent is null && !go.keepOnLoad)
-							Lifecycle.DestroyNow(go);
+					Lifecycle.DestroyGameObjects(gameObjects.FindAll(go => go.transform.parent is null && !go.keepOnLoad));
 					Time.timeSinceLevelLoad = 0f;
 					LoadedScene = load.Key;
 				}

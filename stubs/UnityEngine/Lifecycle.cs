@@ -138,30 +138,45 @@ namespace UnityEngine
 			if (comp is Transform)
 				go = comp.gameObject;
 			if (!(go is null))
-				DestroyGameObject(go);
+				DestroyGameObjects(new[] { go });
 			else if (!(comp is null))
 				DestroyComponent(comp);
 			else
 				obj.OnDestroyNow();
 		}
 
-		static void DestroyGameObject(GameObject go)
+		/// <summary>As in Unity, every script of every object going is disabled before any is
+		/// destroyed, so OnDisable still finds the other objects and components.</summary>
+		internal static void DestroyGameObjects(IEnumerable<GameObject> roots)
 		{
-			foreach (Transform child in go.transform.children.ToArray())
-				DestroyGameObject(child.gameObject);
-			// As in Unity, every script is disabled before any is destroyed, so OnDisable still finds
-			// the object's other components.
-			foreach (Component c in go.components.ToArray())
-				Disable(c as MonoBehaviour);
-			foreach (Component c in go.components.ToArray())
-				if (!(c is Transform))
-					DestroyComponent(c);
-			Transform parent = go.transform.parentValue;
-			if (!(parent is null))
-				parent.children.Remove(go.transform);
-			go.transform.destroyed = true;
-			go.destroyed = true;
-			Host.gameObjects.Remove(go);
+			List<GameObject> all = new List<GameObject>();
+			foreach (GameObject root in roots)
+				Collect(root.transform, all);
+			foreach (GameObject go in all)
+				foreach (Component c in go.components.ToArray())
+					Disable(c as MonoBehaviour);
+			foreach (GameObject go in all)
+				foreach (Component c in go.components.ToArray())
+					if (!(c is Transform))
+						DestroyComponent(c);
+			foreach (GameObject go in all)
+			{
+				Transform parent = go.transform.parentValue;
+				if (!(parent is null))
+					parent.children.Remove(go.transform);
+				go.transform.destroyed = true;
+				go.destroyed = true;
+				Host.gameObjects.Remove(go);
+			}
+		}
+
+		static void Collect(Transform t, List<GameObject> all)
+		{
+			if (t.gameObject.destroyed)
+				return;
+			all.Add(t.gameObject);
+			foreach (Transform child in t.children)
+				Collect(child, all);
 		}
 
 		static void Disable(MonoBehaviour b)
