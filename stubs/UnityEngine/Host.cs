@@ -1,7 +1,7 @@
 // The host side of the engine stand-in: what the Unity player itself does around the scripts.
 // It keeps the objects, runs frames (Start, FixedUpdate, Update, coroutines, LateUpdate, camera
-// renders, end of frame, pending destroys, scene loads), holds the scene table and the prefab placeholders that
-// the example registers, and prints what the player shows.
+// renders, end of frame, pending destroys, scene loads), holds the scene table and the prefab
+// placeholders that the example registers, and prints what the player shows.
 using System;
 using System.Collections.Generic;
 using System.IO;
