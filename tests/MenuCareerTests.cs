@@ -64,7 +64,7 @@ namespace Tests
 				game.Run("tap Continue\ntap Career");
 				Assert.Contains("Choose Season/Message", game.Screen("Career Screen").Keys);
 				Assert.Equal(0, game.PrefInt("Glen MarrowSeasonPoints"));
-				Assert.Equal(0f, (float)game.Call("UnityEngine.PlayerPrefs", "GetFloat", "Glen MarrowEventTime"));
+				Assert.Equal(0f, game.PrefFloat("Glen MarrowEventTime"));
 
 				game.Run("tap \"Season 3\"\nwait 0.1");
 				Dictionary<string, string> screen = game.Screen("Career Screen");

@@ -92,7 +92,7 @@ namespace Tests
 					Assert.Contains("<Gold>111</Gold>", (string)game.Static("GameManager", "TimeTrialsParTimes"));
 					Assert.Equal(Bundled("Tips"), game.Static("DynamicContentManager", "TipsText"));
 					Assert.Equal(6, (int)((dynamic)game.Static("Example.Billboards", "Second")).mainTexture.width);
-					Assert.Equal(4, (int)game.Call("UnityEngine.PlayerPrefs", "GetInt", "ImageVersion"));
+					Assert.Equal(4, game.PrefInt("ImageVersion"));
 				}
 				Assert.True(File.Exists(Path.Combine(data, "billboard1-4.png")));
 				Assert.True(File.Exists(Path.Combine(data, "billboard2-4.png")));
@@ -132,7 +132,7 @@ namespace Tests
 				screen = game.Look("Sign In");
 				Assert.Contains("Sign In/Company/Presents", screen.Keys);
 				Assert.DoesNotContain("Sign In/Sign In Prompt/Question", screen.Keys);
-				Assert.Equal(1, (int)game.Call("UnityEngine.PlayerPrefs", "GetInt", "WantsGPGS"));
+				Assert.Equal(1, game.PrefInt("WantsGPGS"));
 			}
 		}
 

@@ -211,21 +211,20 @@ namespace UnityEngine
 		/// one destroyed this frame is found before it.</summary>
 		public static GameObject Find(string name)
 		{
-			for (int i = Host.gameObjects.Count - 1; i >= 0; i--)
-			{
-				GameObject go = Host.gameObjects[i];
-				if (go.name == name && go.activeInHierarchy)
-					return go;
-			}
-			return null;
+			return Newest(go => go.name == name);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
+			return Newest(go => go.tag == tag);
+		}
+
+		static GameObject Newest(Predicate<GameObject> match)
+		{
 			for (int i = Host.gameObjects.Count - 1; i >= 0; i--)
 			{
 				GameObject go = Host.gameObjects[i];
-				if (go.tag == tag && go.activeInHierarchy)
+				if (match(go) && go.activeInHierarchy)
 					return go;
 			}
 			return null;
