@@ -221,5 +221,7 @@ public static class GameManager
 	public static void AuthenticationPassed(string message)
 	{
 		Debug.Log("AuthenticationPassed: " + message);
+		GPGSSignedIn = true;
+		PlayServicesManager.PlayerID = message;
 	}
 }

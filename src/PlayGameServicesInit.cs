@@ -10,6 +10,8 @@ public class PlayGameServicesInit : MonoBehaviour {
 		PlayGameServices.enableDebugLog(true);
 		PlayGameServices.init("YOUR_CLIENT_ID.apps.googleusercontent.com", true, true, true);
         PlayGameServices.setAchievementToastSettings(GPGToastPlacement.GPG_TOAST_TOP, 50);
+		GPGManager.authenticationSucceededEvent += GameManager.AuthenticationPassed;
+		GPGManager.authenticationFailedEvent += GameManager.AuthenticationFailed;
 	}
 	
 	void OnPress()

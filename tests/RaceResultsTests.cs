@@ -47,6 +47,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void YesOnTheSignInPromptSignsInAndAFinishedTimeTrialPostsItsScore()
+		{
+			using (WebServer web = new WebServer())
+			using (Game game = new Game(null, web.Base))
+			{
+				game.Run("wait 0.1\ntap Yes\nwait 4\ntap Continue\ntap \"Time Trials\"\ntap Next\ntap \"Race Time Trial\"\nwait 0.3\ntap Go\nwait 4.6");
+				string shown = game.Run("enter FinishGate \"Gate Triggerer\"\nwait 2.1");
+				float time = (float)game.Static("GameManager", "time");
+				Assert.Contains("gpgs: submitScore LEADERBOARD_ID_BAJA_1 " + (long)(time * 1000), shown);
+				Assert.DoesNotContain("Exception", shown);
+			}
+		}
+
+		[Fact]
 		public void MedalsFollowTheTracksParTimesAndOnlyABetterOneIsSaved()
 		{
 			// Stampede 1: gold 150 s, silver 165 s, bronze 180 s.

@@ -160,10 +160,10 @@ namespace Tests
 		[Fact]
 		public void SkipTutorialUnlocksItsAchievementForASignedInPlayerAndGoesOnToTheRace()
 		{
-			using (Game game = new Game())
+			using (WebServer web = new WebServer())
+			using (Game game = new Game(null, web.Base))
 			{
-				game.Run(WayIn);
-				game.SetStatic("GameManager", "GPGSSignedIn", true);
+				game.Run("wait 0.1\ntap Yes\n" + WayIn);
 				string shown = game.Run("tap \"Skip Tutorial\"\nwait 0.5");
 				Assert.Contains("gpgs: unlockAchievement YOUR_ACHIEVEMENT_ID_SKIP_TUTORIAL", shown);
 				Assert.True(shown.IndexOf("scene: Loading") < shown.IndexOf("scene: Master Level"));

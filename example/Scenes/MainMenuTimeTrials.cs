@@ -137,6 +137,7 @@ namespace Example
 			race.Add<BoxCollider>();
 			race.Add<LoadGameplay>();
 			levels.nextButtonForLock = race;
+			Button(details, "Track Leaderboard").gameObject.Add<GPGSButtons>().type = GPGSButtons.GPGSType.CurrentLeaderboard;
 
 			TuningPanel(screen, levels.next, levels.previous);
 			GameObject back = Go(screen, "Back To Vehicles", vehicles).gameObject;

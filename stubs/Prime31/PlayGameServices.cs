@@ -1,6 +1,19 @@
 // Stand-in for the Prime31 Play Game Services plug-in: a sign-in service, not rebuilt. Each call
-// prints what it was asked (`gpgs: unlockAchievement ID`); nothing ever signs in.
+// prints what it was asked (`gpgs: unlockAchievement ID`); authenticate signs in a local player and
+// reports it through GPGManager's success event.
+using System;
 using UnityEngine;
+
+public static class GPGManager
+{
+	public static event Action<string> authenticationSucceededEvent;
+	public static event Action<string> authenticationFailedEvent;
+
+	internal static void AuthenticationSucceeded(string playerId)
+	{
+		authenticationSucceededEvent?.Invoke(playerId);
+	}
+}
 
 public enum GPGToastPlacement
 {
@@ -35,7 +48,11 @@ public static class PlayGameServices
 
 	public static void setAchievementToastSettings(GPGToastPlacement placement, int offset) { Asked("setAchievementToastSettings " + placement + " " + offset); }
 
-	public static void authenticate() { Asked("authenticate"); }
+	public static void authenticate()
+	{
+		Asked("authenticate");
+		GPGManager.AuthenticationSucceeded("local-player");
+	}
 
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification) { Asked("unlockAchievement " + achievementId); }
 
