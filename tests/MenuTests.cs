@@ -85,7 +85,10 @@ namespace Tests
 			using (Game game = new Game())
 			{
 				game.Call("SaveManager", "SetTutorialShown");
-				Assert.Contains("Loading", game.Run("wait 4\ntap Continue\ntap Career\ntap \"Race Career\"\nwait 0.5"));
+				game.Run("wait 4\ntap Continue\ntap \"Time Trials\"\ntap Next\ntap \"Race Time Trial\"\nwait 0.3\ntap \"Main Menu\"\nwait 3\ntap Career");
+				string shown = game.Run("tap \"Race Career\"\nwait 3");
+				Assert.Contains("scene: Master Level", shown);
+				Assert.DoesNotContain("scene: MainMenu", shown);
 			}
 			using (Game game = new Game())
 				Assert.Contains("Loading", game.Run("wait 4\ntap Continue\ntap \"Time Trials\"\ntap Next\ntap \"Race Time Trial\""));

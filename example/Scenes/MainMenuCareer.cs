@@ -63,8 +63,10 @@ namespace Example
 			panels.panelsToEnable.Add(grid);
 			panels.panelsToDisable.Add(reset.resetSeasonMessage);
 
+			// Straight to the race: the Loading scene sends a player back from a race
+			// (GameManager.isFromGameplay) to the menu.
 			ChangeScreens race = Go(screen, "Race Career", null);
-			race.sceneName = "Loading";
+			race.sceneName = "Master Level";
 			race.changeAfterDelay = true;
 			race.delayTime = 0.5f;
 			Go(screen, "Tune", setup);
