@@ -95,6 +95,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void APaintShowsOnTheMenuTruckAtOnceOnTheTruckInTheRaceAndAfterARestart()
+		{
+			string data;
+			using (Game game = new Game())
+			{
+				data = game.Data;
+				game.Run("wait 4\ntap Continue\ntap \"Time Trials\"\ntap \"Next Paint\"");
+				Assert.Equal("Stock Paint 3", game.Component("Body", "UnityEngine.MeshRenderer").sharedMaterial.mainTexture.name);
+				game.Run("tap Next\ntap \"Race Time Trial\"\nwait 0.3");
+				Assert.Equal("Stock Paint 3", game.Component("Body", "UnityEngine.MeshRenderer").sharedMaterial.mainTexture.name);
+			}
+			using (Game game = new Game(data))
+			{
+				game.Run("wait 4\ntap Continue\ntap \"Time Trials\"");
+				Assert.Equal("Stock Paint 3", game.Component("Body", "UnityEngine.MeshRenderer").sharedMaterial.mainTexture.name);
+			}
+		}
+
+		[Fact]
 		public void TrackSelectShowsLocksParTimesAndBestTimes()
 		{
 			using (Game game = new Game())

@@ -4,6 +4,7 @@
 // Engine, Engine1, Engine2 and Engine3 on each of the others); the winch at the front; the helmet
 // joint with its camera; the shadow with its camera; and the suspension's visible parts, each a
 // pivot with a model, stretched between its points.
+using System.Collections.Generic;
 using UnityEngine;
 using static Example.Build;
 
@@ -14,10 +15,11 @@ namespace Example
 		static readonly PhysicMaterial LowGrip = new PhysicMaterial("low grip");
 		static readonly PhysicMaterial MediumGrip = new PhysicMaterial("medium grip");
 		static readonly PhysicMaterial HighGrip = new PhysicMaterial("high grip");
+		static readonly Dictionary<Vehicles, Material> Bodies = new Dictionary<Vehicles, Material>();
 
 		static void Parts(Vehicles vehicle, GameObject root, GameObject chassis, PlayerCar1 car, GameObject[] wheels)
 		{
-			GameObject body = Model(chassis, "Body", vehicle + " Body");
+			GameObject body = Model(chassis, "Body", Body(vehicle));
 
 			DamageMonitor monitor = root.Add<DamageMonitor>();
 			monitor.damageSound = chassis.GetComponent<Damage>().damageSound;
@@ -58,10 +60,23 @@ namespace Example
 			Suspension(vehicle, root, car, wheels);
 		}
 
+		/// <summary>A vehicle's body material: one asset, which the paint screen paints.</summary>
+		public static Material Body(Vehicles vehicle)
+		{
+			if (!Bodies.ContainsKey(vehicle))
+				Bodies[vehicle] = Mat(vehicle + " Body");
+			return Bodies[vehicle];
+		}
+
 		static GameObject Model(GameObject parent, string name, string material)
 		{
+			return Model(parent, name, Mat(material));
+		}
+
+		static GameObject Model(GameObject parent, string name, Material material)
+		{
 			GameObject go = Obj(name, parent);
-			go.Add<MeshRenderer>().sharedMaterial = Mat(material);
+			go.Add<MeshRenderer>().sharedMaterial = material;
 			return go;
 		}
 

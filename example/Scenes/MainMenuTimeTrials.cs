@@ -47,12 +47,12 @@ namespace Example
 			ChangeSkin paint = screen.Add<ChangeSkin>();
 			paint.previous = Button(screen, "Previous Paint");
 			paint.next = Button(screen, "Next Paint");
-			paint.stock = Paint("Stock", out paint.stockSkins);
-			paint.modified = Paint("Modified", out paint.modifiedSkins);
-			paint.unlimited = Paint("Unlimited", out paint.unlimitedSkins);
-			paint.rockBuggy = Paint("Rock Buggy", out paint.rockBuggySkins);
-			paint.sxs2 = Paint("SXS2", out paint.sxs2Skins);
-			paint.sxs4 = Paint("SXS4", out paint.sxs4Skins);
+			paint.stock = Paint(Vehicles.Stock, out paint.stockSkins);
+			paint.modified = Paint(Vehicles.Modified, out paint.modifiedSkins);
+			paint.unlimited = Paint(Vehicles.Unlimited, out paint.unlimitedSkins);
+			paint.rockBuggy = Paint(Vehicles.Rock_Buggy, out paint.rockBuggySkins);
+			paint.sxs2 = Paint(Vehicles.Side_X_Side_2, out paint.sxs2Skins);
+			paint.sxs4 = Paint(Vehicles.Side_X_Side_4, out paint.sxs4Skins);
 			ColourPicker(screen);
 		}
 
@@ -75,13 +75,13 @@ namespace Example
 			return message;
 		}
 
-		/// <summary>A vehicle's body material and its four paints.</summary>
-		static Material Paint(string vehicle, out List<Texture> skins)
+		/// <summary>A vehicle's body material, the one its truck wears, and its four paints.</summary>
+		static Material Paint(Vehicles vehicle, out List<Texture> skins)
 		{
 			skins = new List<Texture>();
 			for (int i = 1; i <= 4; i++)
 				skins.Add(Tex(vehicle + " Paint " + i));
-			return Mat(vehicle + " Body");
+			return Truck.Body(vehicle);
 		}
 
 		static void SetupScreen()
