@@ -163,7 +163,8 @@ namespace Example
 			tuning.dampeningLock = Lock(panel, "Damping Lock", "DampeningChecked");
 		}
 
-		static UICheckbox Lock(GameObject panel, string name, string function)
+		/// <summary>A tuning lock: a checkbox that tells the panel's Tuning of its state.</summary>
+		public static UICheckbox Lock(GameObject panel, string name, string function)
 		{
 			GameObject go = Obj(name, panel);
 			go.Add<BoxCollider>();
