@@ -31,10 +31,10 @@ namespace Example
 
 			GameObject logo = Panel("Logo");
 			ULTRA4logoTween tween = logo.Add<ULTRA4logoTween>();
-			tween.topLeft = Obj("Top Left", logo).Add<TweenPosition>();
-			tween.topRight = Obj("Top Right", logo).Add<TweenPosition>();
-			tween.bottomLeft = Obj("Bottom Left", logo).Add<TweenPosition>();
-			tween.bottomRight = Obj("Bottom Right", logo).Add<TweenPosition>();
+			tween.topLeft = Corner(logo, "Top Left");
+			tween.topRight = Corner(logo, "Top Right");
+			tween.bottomLeft = Corner(logo, "Bottom Left");
+			tween.bottomRight = Corner(logo, "Bottom Right");
 			tween.loading = Label(logo, "Loading", "LOADING...").gameObject;
 			tween.loading.SetActive(false);
 
@@ -48,6 +48,15 @@ namespace Example
 			prompt.no = Button(prompt.GPGSPanel, "No");
 
 			Obj("Play Game Services").Add<PlayGameServicesInit>();
+		}
+
+		/// <summary>A corner of the logo, which flies in and then tells the logo's TurnOff.</summary>
+		static TweenPosition Corner(GameObject logo, string name)
+		{
+			TweenPosition corner = Obj(name, logo).Add<TweenPosition>();
+			corner.eventReceiver = logo;
+			corner.callWhenFinished = "TurnOff";
+			return corner;
 		}
 	}
 

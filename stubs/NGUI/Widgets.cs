@@ -1,6 +1,7 @@
 // Stand-in for the NGUI 2 widget library, with only the members the game's scripts call, written
 // from those calls: widgets hold their colour and depth, labels their text, sprites their sprite
-// name, panels their alpha. Nothing is drawn; the example player's `look` lists active labels.
+// name, panels their alpha; position tweens move as frames pass. Nothing is drawn; the example
+// player's `look` lists active labels.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -105,10 +106,28 @@ public class UIGrid : MonoBehaviour
 {
 }
 
+/// <summary>Moves its object from `from` to `to` over `duration` seconds as frames pass, then
+/// turns itself off and sends callWhenFinished to eventReceiver.</summary>
 public class TweenPosition : MonoBehaviour
 {
 	public Vector3 from;
 	public Vector3 to;
+	public float duration = 1f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
+	float elapsed;
+
+	void Update()
+	{
+		elapsed += Time.deltaTime;
+		float factor = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
+		transform.localPosition = Vector3.Lerp(from, to, factor);
+		if (factor < 1f)
+			return;
+		enabled = false;
+		if (eventReceiver && !string.IsNullOrEmpty(callWhenFinished))
+			eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 public static class NGUITools
