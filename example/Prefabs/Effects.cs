@@ -1,5 +1,6 @@
 // Scene-referenced prefabs: the spark and dirt bursts that the trucks' Spark_Controller clones
-// into its pools, each a stopped particle system (the spark also marked by Sparks).
+// into its pools, each a stopped particle system that plays once for half a second (the spark also
+// marked by Sparks).
 using UnityEngine;
 using static Example.Build;
 
@@ -16,7 +17,9 @@ namespace Example
 		static Transform Burst(string name, bool sparks)
 		{
 			GameObject go = Obj(name, Host.AssetRoot);
-			go.Add<ParticleSystem>();
+			ParticleSystem burst = go.Add<ParticleSystem>();
+			burst.loop = false;
+			burst.duration = 0.5f;
 			if (sparks)
 				go.Add<Sparks>();
 			return go.transform;

@@ -1,7 +1,8 @@
 // Stand-in for Unity's rendering side. Nothing is drawn: renderers, materials, meshes, particle
-// systems, line renderers, animations and GUI texts hold their values; textures hold real pixels
-// and encode to PNG; a camera has a simple perspective projection for screen points and rays, and
-// Render() sends OnPreCull and OnPostRender to its object.
+// systems (one that does not loop stops when its duration has passed), line renderers, animations
+// and GUI texts hold their values; textures hold real pixels and encode to PNG; a camera has a
+// simple perspective projection for screen points and rays, and Render() sends OnPreCull and
+// OnPostRender to its object.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -324,12 +325,22 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public float startSize = 1f;
 		public float startSpeed = 5f;
+		public bool loop = true;
+		public float duration = 5f;
 		public bool playing;
+		float playedAt;
 
-		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
+		/// <summary>A system that does not loop stops when its duration has passed.</summary>
+		public bool isPlaying { get { return playing && (loop || Time.time - playedAt < duration); } }
+		public bool isStopped { get { return !isPlaying; } }
 
-		public void Play() { playing = true; }
+		public void Play()
+		{
+			if (!isPlaying)
+				playedAt = Time.time;
+			playing = true;
+		}
+
 		public void Stop() { playing = false; }
 	}
 
