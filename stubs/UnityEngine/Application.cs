@@ -1,6 +1,6 @@
 // Stand-in for Unity's Application, Time, Debug, Screen, SystemInfo, Resources and TextAsset.
 // Settings come from the environment: GAME_DATA (the data folder), GAME_PLATFORM (a
-// RuntimePlatform name, Android when unset).
+// RuntimePlatform name, Android when unset), GAME_MEMORY (the memory size, 2048 MB when unset).
 using System;
 using System.IO;
 
@@ -158,8 +158,8 @@ namespace UnityEngine
 			get { return Application.platform == RuntimePlatform.IPhonePlayer ? "iPhone OS 7.1" : "Android OS 4.4.2 / API-19"; }
 		}
 
-		/// <summary>In megabytes.</summary>
-		public static int systemMemorySize { get; set; } = 2048;
+		/// <summary>In megabytes: GAME_MEMORY, 2048 when unset.</summary>
+		public static int systemMemorySize { get; set; } = int.TryParse(Environment.GetEnvironmentVariable("GAME_MEMORY"), out int megabytes) ? megabytes : 2048;
 	}
 
 	public class TextAsset : Object
