@@ -187,11 +187,12 @@ namespace Example
 			return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 		}
 
-		/// <summary>The first active object with that name, or whose path ends with it.</summary>
+		/// <summary>The first active object with that name, or whose path, from its root, is or ends
+		/// with it.</summary>
 		public static GameObject Named(string name)
 		{
 			foreach (GameObject go in Host.ActiveObjects())
-				if (go.name == name || (name.Contains("/") && Path(go).EndsWith("/" + name)))
+				if (go.name == name || (name.Contains("/") && ("/" + Path(go)).EndsWith("/" + name)))
 					return go;
 			throw new ArgumentException("no active object " + name);
 		}
