@@ -142,6 +142,7 @@ namespace Example
 				case "spin": Named(a[0]).GetComponent<Rigidbody>().angularVelocity = Vector(a); break;
 				case "move": Named(a[0]).transform.position = Vector(a); break;
 				case "look": Look(a.Length > 0 ? Named(a[0]) : null); break;
+				case "show": Show(Named(a[0])); break;
 				default: throw new ArgumentException("unknown command " + verb);
 			}
 		}
@@ -293,6 +294,42 @@ namespace Example
 				if (go.GetComponents<MonoBehaviour>().Any(TakesTaps))
 					Host.Print(Path(go) + " [button]");
 			}
+		}
+
+		/// <summary>What a screen or speaker would show of the object and its active children, one
+		/// line each: the path, world position and rotation, local scale, each renderer's material
+		/// and main texture, each mesh's bounds (a dent in the mud), each audio source's clip,
+		/// playing, volume and pitch, each particle system's playing and emission, whether each
+		/// camera is enabled.</summary>
+		static void Show(GameObject under)
+		{
+			foreach (GameObject go in Host.ActiveObjects().Where(o => o.transform.IsChildOf(under.transform)))
+			{
+				Transform t = go.transform;
+				StringBuilder line = new StringBuilder(Path(go) + " pos " + t.position + " rot " + t.eulerAngles + " scale " + t.localScale);
+				foreach (Renderer r in go.GetComponents<Renderer>())
+					line.Append(" material " + Name(r.sharedMaterial) + " texture " + Name(r.sharedMaterial ? r.sharedMaterial.mainTexture : null));
+				foreach (MeshFilter f in go.GetComponents<MeshFilter>())
+					if (f.sharedMesh)
+						line.Append(" mesh min " + f.sharedMesh.bounds.min + " max " + f.sharedMesh.bounds.max);
+				foreach (AudioSource s in go.GetComponents<AudioSource>())
+					line.Append(" audio " + Name(s.clip) + (s.isPlaying ? " playing" : " stopped") + " volume " + Plain(s.volume) + " pitch " + Plain(s.pitch));
+				foreach (ParticleSystem p in go.GetComponents<ParticleSystem>())
+					line.Append(" particles " + (p.isPlaying ? "playing" : "stopped") + " rate " + Plain(p.emissionRate) + (p.enableEmission ? " emission on" : " emission off"));
+				foreach (Camera c in go.GetComponents<Camera>())
+					line.Append(" camera " + (c.enabled ? "on" : "off"));
+				Host.Print(line.ToString());
+			}
+		}
+
+		static string Name(UnityEngine.Object o)
+		{
+			return o ? "\"" + o.name + "\"" : "none";
+		}
+
+		static string Plain(float f)
+		{
+			return f.ToString("0.##", CultureInfo.InvariantCulture);
 		}
 
 		static bool TakesTaps(MonoBehaviour b)
