@@ -71,7 +71,7 @@ namespace Example
 
 			GameObject section = Obj("First Section", root);
 			section.Add<ScaleParentToFixBatching>();
-			Obj("Blades", Obj("Windmill", section).At(15f, 5f, 60f)).Add<Windmill>();
+			Obj("Blades", Obj("Windmill", section).At(15f, 5f, 60f)).At(0f, 0f, 0f).Add<Windmill>();
 			GameObject flag = Obj("Flag", section).At(-12f, 3f, 40f);
 			flag.Add<Animation>().clipNames.Add("idle");
 			flag.Add<LoopAnimation>();
