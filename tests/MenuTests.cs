@@ -279,6 +279,7 @@ namespace Tests
 				Assert.Contains("gpgs: authenticate", game.Run("tap \"Sign In Panel/Yes\""));
 				Assert.DoesNotContain("Sign In Panel/Question", game.Screen("Sign In").Keys);
 				Assert.Equal(1, game.PrefInt("WantsGPGS"));
+				Assert.Contains("gpgs: showLeaderboards", game.Run("tap Leaderboards"));
 			}
 		}
 	}
