@@ -62,6 +62,17 @@ namespace Example
 			return go.Add<GetButtonPress>();
 		}
 
+		/// <summary>A tuning lock: a checkbox that tells the panel's Tuning of its state.</summary>
+		public static UICheckbox Lock(GameObject panel, string name, string function)
+		{
+			GameObject go = Obj(name, panel);
+			go.Add<BoxCollider>();
+			UICheckbox box = go.Add<UICheckbox>();
+			box.eventReceiver = panel;
+			box.functionName = function;
+			return box;
+		}
+
 		public static UISlider Slider(GameObject parent, string name, float value = 0f)
 		{
 			GameObject go = Obj(name, parent);

@@ -162,16 +162,5 @@ namespace Example
 			tuning.stiffnessLock = Lock(panel, "Stiffness Lock", "StiffnessChecked");
 			tuning.dampeningLock = Lock(panel, "Damping Lock", "DampeningChecked");
 		}
-
-		/// <summary>A tuning lock: a checkbox that tells the panel's Tuning of its state.</summary>
-		public static UICheckbox Lock(GameObject panel, string name, string function)
-		{
-			GameObject go = Obj(name, panel);
-			go.Add<BoxCollider>();
-			UICheckbox box = go.Add<UICheckbox>();
-			box.eventReceiver = panel;
-			box.functionName = function;
-			return box;
-		}
 	}
 }

@@ -98,8 +98,8 @@ namespace Example
 			tuning.stiffnessRearLabel = Label(top, "Stiffness Rear Value");
 			tuning.dampeningFrontLabel = Label(top, "Dampening Front Value");
 			tuning.dampeningRearLabel = Label(top, "Dampening Rear Value");
-			tuning.stiffnessLock = MainMenuTimeTrials.Lock(top, "Stiffness Lock", "StiffnessChecked");
-			tuning.dampeningLock = MainMenuTimeTrials.Lock(top, "Dampening Lock", "DampeningChecked");
+			tuning.stiffnessLock = Lock(top, "Stiffness Lock", "StiffnessChecked");
+			tuning.dampeningLock = Lock(top, "Dampening Lock", "DampeningChecked");
 			foreach (string button in new[] { "Tune", "Done" })
 			{
 				GameplayTuning swap = Button(button == "Tune" ? begin : panel, button).gameObject.Add<GameplayTuning>();
