@@ -299,7 +299,7 @@ namespace Example
 		/// <summary>What a screen or speaker would show of the object and its active children, one
 		/// line each: the path, world position and rotation, local scale, each renderer's material
 		/// and main texture, each mesh's bounds (a dent in the mud), each audio source's clip,
-		/// playing, volume and pitch, each particle system's playing and emission, whether each
+		/// off (switched off by the game), playing or stopped, volume and pitch, each particle system's playing and emission, whether each
 		/// camera is enabled.</summary>
 		static void Show(GameObject under)
 		{
@@ -313,7 +313,7 @@ namespace Example
 					if (f.sharedMesh)
 						line.Append(" mesh min " + f.sharedMesh.bounds.min + " max " + f.sharedMesh.bounds.max);
 				foreach (AudioSource s in go.GetComponents<AudioSource>())
-					line.Append(" audio " + Name(s.clip) + (s.isPlaying ? " playing" : " stopped") + " volume " + Plain(s.volume) + " pitch " + Plain(s.pitch));
+					line.Append(" audio " + Name(s.clip) + (!s.enabled ? " off" : s.isPlaying ? " playing" : " stopped") + " volume " + Plain(s.volume) + " pitch " + Plain(s.pitch));
 				foreach (ParticleSystem p in go.GetComponents<ParticleSystem>())
 					line.Append(" particles " + (p.isPlaying ? "playing" : "stopped") + " rate " + Plain(p.emissionRate) + (p.enableEmission ? " emission on" : " emission off"));
 				foreach (Camera c in go.GetComponents<Camera>())
