@@ -108,7 +108,7 @@ namespace Tests
 			}
 			using (Game game = new Game(data))
 			{
-				game.Run("wait 4\ntap Continue\ntap \"Time Trials\"");
+				game.Run("wait 4\ntap Continue");
 				Assert.Equal("Stock Paint 3", game.Component("Body", "UnityEngine.MeshRenderer").sharedMaterial.mainTexture.name);
 			}
 		}

@@ -1,11 +1,11 @@
 // The MainMenu scene (build index 1): the menu's loader, which restores the last level, vehicle
-// and paint and the options and builds the unlock tables; the intro panel of a first run and the
-// main panel with its ways on to the career, time trials and options screens, the unlock
-// everything dialogs, the service buttons with their sign-in panel and the news ticker; the
-// Escape handler; the tickers that name the restored choices; and the 3D view behind the menu:
-// the vehicle holder whose truck drives itself on the endless road, and the camera that turns
-// with drags. The screens themselves are composed in MainMenuCareer, MainMenuTimeTrials and
-// MainMenuOptions.
+// and paint and the options and builds the unlock tables; the intro panel of a fresh start, which
+// puts the restored paint on the vehicle's body; the main panel with its ways on to the career,
+// time trials and options screens, the unlock everything dialogs, the service buttons with their
+// sign-in panel and the news ticker; the Escape handler; the tickers that name the restored
+// choices; and the 3D view behind the menu: the vehicle holder whose truck drives itself on the
+// endless road, and the camera that turns with drags. The screens themselves are composed in
+// MainMenuCareer, MainMenuTimeTrials and MainMenuOptions.
 using System.Collections.Generic;
 using UnityEngine;
 using static Example.Build;
@@ -26,6 +26,11 @@ namespace Example
 
 			GameObject intro = Panel("Intro", root, false);
 			Label(intro, "Welcome", "WELCOME TO THE OFF-ROAD SERIES");
+			// The loader shows the intro on each fresh start, once it has restored the vehicle
+			// and paint; the main loader's ChangeSkin then puts that paint on the vehicle's body.
+			ChangeSkin savedPaint = intro.Add<ChangeSkin>();
+			savedPaint.isOnMainLoader = true;
+			MainMenuTimeTrials.Paints(savedPaint);
 			main = Panel("Main", root, false);
 			GameObject status = Obj("Status", root);
 			Ticker(status, "Vehicle Ticker", TickerEffectForTruckAndLevels.KindOfText.Vehicle);

@@ -47,12 +47,7 @@ namespace Example
 			ChangeSkin paint = screen.Add<ChangeSkin>();
 			paint.previous = Button(screen, "Previous Paint");
 			paint.next = Button(screen, "Next Paint");
-			paint.stock = Paint(Vehicles.Stock, out paint.stockSkins);
-			paint.modified = Paint(Vehicles.Modified, out paint.modifiedSkins);
-			paint.unlimited = Paint(Vehicles.Unlimited, out paint.unlimitedSkins);
-			paint.rockBuggy = Paint(Vehicles.Rock_Buggy, out paint.rockBuggySkins);
-			paint.sxs2 = Paint(Vehicles.Side_X_Side_2, out paint.sxs2Skins);
-			paint.sxs4 = Paint(Vehicles.Side_X_Side_4, out paint.sxs4Skins);
+			Paints(paint);
 			ColourPicker(screen);
 		}
 
@@ -73,6 +68,17 @@ namespace Example
 			GameObject message = Label(screen, name, text).gameObject;
 			message.SetActive(false);
 			return message;
+		}
+
+		/// <summary>Gives a ChangeSkin each vehicle's body material and its paints.</summary>
+		internal static void Paints(ChangeSkin paint)
+		{
+			paint.stock = Paint(Vehicles.Stock, out paint.stockSkins);
+			paint.modified = Paint(Vehicles.Modified, out paint.modifiedSkins);
+			paint.unlimited = Paint(Vehicles.Unlimited, out paint.unlimitedSkins);
+			paint.rockBuggy = Paint(Vehicles.Rock_Buggy, out paint.rockBuggySkins);
+			paint.sxs2 = Paint(Vehicles.Side_X_Side_2, out paint.sxs2Skins);
+			paint.sxs4 = Paint(Vehicles.Side_X_Side_4, out paint.sxs4Skins);
 		}
 
 		/// <summary>A vehicle's body material, the one its truck wears, and its four paints.</summary>
