@@ -100,7 +100,7 @@ namespace Example
 			levels.vehicleHolder = holder;
 			GameObject details = Panel("Track Details", select);
 			levels.selectedTrackText = Label(details, "Selected Track");
-			levels.lockedMessage = Locked(details, "Track Locked", "RACE THIS TRACK IN THE CAREER TO UNLOCK");
+			levels.lockedMessage = Locked(details, "Track Locked", "RACE FURTHER IN THE CAREER TO UNLOCK");
 			levels.previous = Button(details, "Previous Track");
 			levels.next = Button(details, "Next Track");
 
