@@ -53,10 +53,10 @@ public class Countdown : MonoBehaviour {
         onePic.gameObject.SetActive(false);
         ScalingReset();
         one = true;
+        VehicleManager.CurrentVehicle.transform.parent.rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
+        EventManager.FireStarted();
+        GameManager.IsPaused = false;
       }
-      VehicleManager.CurrentVehicle.transform.parent.rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
-      EventManager.FireStarted();
-      GameManager.IsPaused = false;
       ScalingUp();
     }
     else if (time < 2f)

@@ -107,7 +107,7 @@ public class GameState : MonoBehaviour {
         }
         if (Physics.Raycast(vehicleHolder.transform.position + new Vector3(-1f, 101f, -4f), -Vector3.up, out hit, 1000f, mask) && !hit.collider.gameObject.tag.Equals("beginStopper"))
         {
-            minY = 101f - hit.distance;
+            minY = Mathf.Max(101f - hit.distance, minY);
         }
         if (Physics.Raycast(vehicleHolder.transform.position + new Vector3(-1f, 101f, -2f), -Vector3.up, out hit, 1000f, mask))
         {
@@ -119,7 +119,7 @@ public class GameState : MonoBehaviour {
         }
         if (Physics.Raycast(vehicleHolder.transform.position + new Vector3(1f, 101f, -4f), -Vector3.up, out hit, 1000f, mask) && !hit.collider.gameObject.tag.Equals("beginStopper"))
         {
-            minY = 101f - hit.distance;
+            minY = Mathf.Max(101f - hit.distance, minY);
         }
         if (Physics.Raycast(vehicleHolder.transform.position + new Vector3(1f, 101f, -2f), -Vector3.up, out hit, 1000f, mask))
         {

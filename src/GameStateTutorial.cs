@@ -124,7 +124,7 @@ public class GameStateTutorial : MonoBehaviour {
     {
       if (!hit.collider.gameObject.tag.Equals("beginStopper"))
       {
-        maxDist = 101 - hit.distance;
+        maxDist = Mathf.Max(101 - hit.distance, maxDist);
       }
     }
     if (Physics.Raycast(vehicleHolder.transform.position + new Vector3(-1, 101, -2), -Vector3.up, out hit, 1000, mask))
@@ -141,7 +141,7 @@ public class GameStateTutorial : MonoBehaviour {
     {
       if (!hit.collider.gameObject.tag.Equals("beginStopper"))
       {
-        maxDist = 101 - hit.distance;
+        maxDist = Mathf.Max(101 - hit.distance, maxDist);
       }
     }
     if (Physics.Raycast(vehicleHolder.transform.position + new Vector3(1, 101, -2), -Vector3.up, out hit, 1000, mask))
@@ -228,6 +228,7 @@ public class GameStateTutorial : MonoBehaviour {
         {
           Destroy(child.gameObject);
         }
+        Destroy(activeLevel);
       }
       activeLevel = new GameObject("ActiveLevel");
     }

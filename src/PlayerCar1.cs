@@ -431,8 +431,8 @@ public class PlayerCar1 : MonoBehaviour {
 
 	public void SetTuning() {
 		TuningValues tuningValues = new TuningValues();
-		tuningValues.frontStiffness = 200/frontSusp.Count;
-		tuningValues.frontDampening = 10/frontSusp.Count;
+		tuningValues.frontStiffness = 200f/frontSusp.Count;
+		tuningValues.frontDampening = 10f/frontSusp.Count;
 		tuningValues.rearStiffness = 200f;
 		tuningValues.rearDampening = 10f;
 
@@ -552,7 +552,7 @@ public class PlayerCar1 : MonoBehaviour {
 		
 		if(Physics.Raycast(transform.position + new Vector3(-1, 101, -4), -Vector3.up, out hit, 1000f, onlyHitMask)) {
 			if(hit.collider.gameObject.tag.Equals("beginStopper") == false) {
-				distanceToGround = 101-hit.distance;
+				distanceToGround = Mathf.Max(101-hit.distance, distanceToGround);
 			}
 		}
 		
@@ -566,7 +566,7 @@ public class PlayerCar1 : MonoBehaviour {
 		
 		if(Physics.Raycast(transform.position + new Vector3(1, 101, -4), -Vector3.up, out hit, 1000f, onlyHitMask)) {
 			if(hit.collider.gameObject.tag.Equals("beginStopper") == false) {
-				distanceToGround = 101-hit.distance;
+				distanceToGround = Mathf.Max(101-hit.distance, distanceToGround);
 			}
 		}
 		

@@ -97,6 +97,11 @@ namespace Tests
 				Assert.True(wrecked == null);
 				Assert.Equal("Vehicle Holder", (string)game.Find("Stock(Clone)").transform.parent.name);
 				Assert.Equal("(0.0, 1.0, 148.0)", Holder(game));
+
+				// Astride the winch tree, the fresh truck is set above its top, the highest point that
+				// any ray finds under it, though the rays at the rear corners find only the ground.
+				game.Run("move \"Vehicle Holder\" 3 6 14\ntap Repair\nwait 1");
+				Assert.Equal("(3.0, 3.0, 12.0)", Holder(game));
 			}
 		}
 

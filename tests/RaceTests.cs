@@ -126,12 +126,16 @@ namespace Tests
 		{
 			using (Game game = Race.Enter())
 			{
+				int started = 0;
+				System.Action count = () => started++;
+				game.Type("EventManager").GetEvent("OnStarted").AddEventHandler(null, System.Delegate.CreateDelegate(game.Type("EventManager+StartedHandler"), count.Target, count.Method));
 				game.Run("tap Go\nwait 0.5");
 				Assert.Equal("3", game.Look("Countdown").Values.Single());
 				game.Run("wait 1");
 				Assert.Equal("2", game.Look("Countdown").Values.Single());
 				game.Run("wait 3.1");
 				Assert.Equal("[button]", game.Look()["UI Root/Menu Recover/RecoverButton"]);
+				Assert.Equal(1, started);
 				game.Run("velocity \"Vehicle Holder\" 0 0 20\nmove \"Vehicle Holder\" 0 1 101\nwait 1");
 				Assert.StartsWith("0002", Race.Digits(game, "Clock"));
 				Assert.Equal("44", Race.Digits(game, "Speed"));
