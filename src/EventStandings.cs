@@ -32,13 +32,13 @@ public class EventStandings : MonoBehaviour {
 			{
 				driver.points = 1000;
 			}
-			else if(i == 20)
-			{
-				driver.points = 100;
-			}
 			else if(driver.dnf)
 			{
                 driver.points = 0;
+			}
+			else if(i == 20)
+			{
+				driver.points = 100;
 			}
 			else
 			{

@@ -31,6 +31,14 @@ namespace Tests
 				float first = drivers[0].lastTime, last = drivers[20].lastTime, scale = 900f / (last - first);
 				for (int i = 0; i < 21; i++)
 					Assert.Equal(i == 0 ? 1000 : i == 20 ? 100 : (int)((last - (float)drivers[i].lastTime) * scale) + 100, (int)drivers[i].points);
+
+				// Slower than the whole field, the player comes last, as the results do.
+				field.Clear();
+				field.AddRange((dynamic)game.Call("CpuRaceResults", "CreateDriverList"));
+				game.Call("CpuRaceResults", "RunRound", 400f);
+				Assert.Equal("You", (string)field[20].name);
+				Assert.Equal(100, (int)field[20].points);
+				Assert.Equal(1000, (int)field[0].points);
 			}
 		}
 
