@@ -147,9 +147,9 @@ public class Engine : MonoBehaviour
 
     private void SetAudioProperties(ref AudioSource lower, ref AudioSource higher, ref float lowerClipRatio, ref float higherClipRatio, float rpmRat)
 	{
-		// With a range of 0.5–0.8 and an rpmRat of 0.6, the lower source gets 0.1/0.3 × 0.5 ≈ 0.17
-		// and the higher source gets 0.2/0.3 × 0.5 ≈ 0.33.
-		lower.volume = (rpmRat - lowerClipRatio) / (higherClipRatio - lowerClipRatio) * volumeAdjustment;
-		higher.volume = (higherClipRatio - rpmRat) / (higherClipRatio - lowerClipRatio) * volumeAdjustment;
+		// With a range of 0.5–0.8 and an rpmRat of 0.6, the lower source gets 0.2/0.3 × 0.5 ≈ 0.33
+		// and the higher source gets 0.1/0.3 × 0.5 ≈ 0.17.
+		lower.volume = (higherClipRatio - rpmRat) / (higherClipRatio - lowerClipRatio) * volumeAdjustment;
+		higher.volume = (rpmRat - lowerClipRatio) / (higherClipRatio - lowerClipRatio) * volumeAdjustment;
 	}
 }

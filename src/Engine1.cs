@@ -53,15 +53,17 @@ public class Engine1 : MonoBehaviour
 	private void Start()
 	{
 		sounds = new EngineSound[clipsLoad.Length];
+		int count = 0;
 		for (int i = 0; i < clipsLoad.Length; i++)
 		{
 			if (clipsLoad[i])
 			{
 				// Each clip's name must parse as an integer RPM, and the search below relies on
 				// the list ascending.
-				sounds[i] = new EngineSound(int.Parse(clipsLoad[i].name), clipsLoad[i]);
+				sounds[count++] = new EngineSound(int.Parse(clipsLoad[i].name), clipsLoad[i]);
 			}
 		}
+		Array.Resize(ref sounds, count);
 		StartCoroutine(ChangeEngineClips());
 	}
 
@@ -128,12 +130,12 @@ public class Engine1 : MonoBehaviour
 						source1.pitch = lowRatioPitch;
 						source2.volume = highRatioVolume;
 						source2.pitch = highRatioPitch;
-						if (!sounds[i].clip.Equals(low))
+						if (!sounds[i].Equals(low))
 						{
 							source1.Stop();
 							source1.PlayOneShot(sounds[i].clip);
 						}
-						if (!sounds[i + 1].clip.Equals(high))
+						if (!sounds[i + 1].Equals(high))
 						{
 							source2.Stop();
 							source2.PlayOneShot(sounds[i + 1].clip);

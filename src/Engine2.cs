@@ -116,7 +116,7 @@ public class Engine2 : MonoBehaviour
 							lowRatioPitch = pitchCurve.Evaluate(lowRpmDiff / currentDiff) * pitchMultiplier;
 							highRatioPitch = pitchCurve.Evaluate(highRpmDiff / currentDiff) * pitchMultiplier;
 							
-							source1.volume = 1;
+							source1.volume = lowRatioVolume;
 							source1.pitch = lowRatioPitch;
 							source0.volume = highRatioVolume;
 							source0.pitch = highRatioPitch;
@@ -124,7 +124,13 @@ public class Engine2 : MonoBehaviour
 							if(soundsEven[i+1].clip.Equals(source0.clip) == false)
 							{
 								source0.Stop();
-								AudioSource.PlayClipAtPoint(soundsEven[i+1].clip, transform.position);
+								source0.clip = soundsEven[i+1].clip;
+								source0.Play();
+							}
+							if(soundsOdd[i].clip.Equals(source1.clip) == false)
+							{
+								source1.clip = soundsOdd[i].clip;
+								source1.Play();
 							}
 							Debug.Log("HighVolume: " + highRatioVolume + ", LowVolume: " + lowRatioVolume);
 						}
@@ -149,7 +155,13 @@ public class Engine2 : MonoBehaviour
 							if(soundsOdd[i].clip.Equals(source1.clip) == false)
 							{
 								source1.Stop();
-								AudioSource.PlayClipAtPoint(soundsOdd[i].clip, transform.position);
+								source1.clip = soundsOdd[i].clip;
+								source1.Play();
+							}
+							if(soundsEven[i].clip.Equals(source0.clip) == false)
+							{
+								source0.clip = soundsEven[i].clip;
+								source0.Play();
 							}
 							Debug.Log("HighVolume: " + highRatioVolume + ", LowVolume: " + lowRatioVolume);
 						}

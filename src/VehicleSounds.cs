@@ -272,7 +272,7 @@ public class VehicleSounds : MonoBehaviour
 		Vector3 zero = Vector3.zero;
 		if (this.enginePosition != null)
 		{
-			zero = Vector3.zero;
+			zero = base.transform.InverseTransformPoint(this.enginePosition.transform.position);
 		}
 		if (this.engineThrottleSourceHigh == null)
 		{

@@ -126,15 +126,17 @@ public class Winch : MonoBehaviour
 	/// and a miss turns it by half toward the blocked bound. The method recurses until two
 	/// successive gaps differ by less than one degree. Example: a 90 degree gap goes to 45, then
 	/// 22.5, and so on down to about 0.7, where the change falls under one degree and the search
-	/// stops.
+	/// stops. The bend goes at hit2, the last point that a blocked ray struck.
 	/// </summary>
 	private void FindNextPoint()
 	{
 		this.nextPointCount++;
 		this.lastAngleBetween = this.currentAngleBetween;
 		float single = 0.4f;
-		if (Physics.Raycast(this.currentNearestPoint, this.currentDirection, out this.hit2, 15f, this.lineLayers.value))
+		RaycastHit hit;
+		if (Physics.Raycast(this.currentNearestPoint, this.currentDirection, out hit, 15f, this.lineLayers.value))
 		{
+			this.hit2 = hit;
 			this.loDirection = this.currentDirection;
 			this.currentAngleBetween = Vector3.Angle(this.currentDirection, this.hiDirection);
 			float single1 = this.currentAngleBetween / 2f;
@@ -205,9 +207,12 @@ public class Winch : MonoBehaviour
 				}
 			}
 			// Until the car is reached, the whole trace is redone from the anchor each step,
-			// starting at depth 1.
+			// starting at depth 1 with the line back to the anchor alone.
 			if (!this.hitWinch)
 			{
+				this.lineVertCount = 2;
+				this.lineVertices.Clear();
+				this.lineVertices.Add(this.anchor.position);
 				this.currentNearestPoint = this.anchor.position;
 				this.call = 1;
 				this.GetObstructions(this.call);
@@ -216,7 +221,7 @@ public class Winch : MonoBehaviour
 			if (this.hitWinch)
 			{
 				this.lineRenderer.SetPosition(this.lineVertCount - 1, base.transform.position);
-				this.lineVertices.Insert(this.lineVertCount - 1, base.transform.position);
+				this.lineVertices[this.lineVertCount - 1] = base.transform.position;
 			}
 			// The force aims at the nearest line point, not at the anchor, so the pull follows the
 			// bent line.
@@ -283,6 +288,7 @@ public class Winch : MonoBehaviour
 				// plane.
 				this.currentDirection = Quaternion.Euler(single, 0f, 0f) * this.loDirection;
 				Debug.DrawRay(this.currentNearestPoint, this.currentDirection, Color.blue, 3f);
+				this.hit2 = raycastHit;
 				this.FindNextPoint();
 				Debug.DrawRay(this.currentNearestPoint, this.currentDirection, Color.green, 3f);
 				call++;
