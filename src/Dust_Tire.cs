@@ -296,7 +296,7 @@ public class Dust_Tire : MonoBehaviour
     {
         // A hit counts when it is faster than 15 and aimed almost straight along the contact
         // normal.
-        if (col.relativeVelocity.magnitude > 15f && Vector3.Dot(col.relativeVelocity.normalized, col.contacts[0].normal) > 0.75f)
+        if (col.relativeVelocity.magnitude > 15f && col.contacts.Length > 0 && Vector3.Dot(col.relativeVelocity.normalized, col.contacts[0].normal) > 0.75f)
         {
             damage++;
             // From the second counted hit onward, each hit calls GiveFlat, which fires 15 damage

@@ -27,7 +27,7 @@ public class Gate_Trigger : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if (isEnabled && col.transform.parent.name == "chassis")
+        if (isEnabled && col.transform.parent && col.transform.parent.name == "chassis")
         {
             isEnabled = false;
             EventManager.FireClearedGate(gateNumber);

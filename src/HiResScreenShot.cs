@@ -1,8 +1,8 @@
 /*
- * Saves a PNG of this camera's view at resWidth by resHeight when S is pressed, and pauses audio
- * whenever the time scale is not 1. The capture renders into a temporary render texture and reads
- * it back into a texture. It then writes the file, with a timestamp in its name, to a screenshots
- * folder under the data path.
+ * Saves a PNG of this camera's view at resWidth by resHeight when S is pressed or TakeHiResShot
+ * asks for one, and pauses audio whenever the time scale is not 1. The capture renders into a
+ * temporary render texture and reads it back into a texture. It then writes the file, with a
+ * timestamp in its name, to a screenshots folder under the data path, which it makes when missing.
  */
 using System;
 using System.IO;
@@ -39,7 +39,7 @@ public class HiResScreenShot : MonoBehaviour
         {
             AudioListener.pause = false;
         }
-        if (Input.GetKeyDown(KeyCode.S))
+        if (takeHiResShot || Input.GetKeyDown(KeyCode.S))
         {
             RenderTexture rt = new RenderTexture(resWidth, resHeight, 24);
             camera.targetTexture = rt;
@@ -51,7 +51,9 @@ public class HiResScreenShot : MonoBehaviour
             RenderTexture.active = null;
             Destroy(rt);
             byte[] bytes = screenShot.EncodeToPNG();
+            Destroy(screenShot);
             string filename = ScreenShotName(resWidth, resHeight);
+            Directory.CreateDirectory(Path.GetDirectoryName(filename));
             System.IO.File.WriteAllBytes(filename, bytes);
             Debug.Log(string.Format("Took screenshot to: {0}", filename));
             takeHiResShot = false;

@@ -74,19 +74,19 @@ public class Live_Axle_Parts : MonoBehaviour
 	
 	// Update is called once per frame
 	void LateUpdate () {
-		rightLinkTop.rotation = Quaternion.FromToRotation(rightTopLinkRot, rightTopChassisPoint.position - rightTopAxlePoint.position);
+		rightLinkTop.rotation = Quaternion.FromToRotation(Vector3.up, rightTopChassisPoint.position - rightTopAxlePoint.position);
 		rightLinkTop.localScale = new Vector3(rightLinkTop.localScale.x, Vector3.Distance(rightTopChassisPoint.position, rightTopAxlePoint.position) * 100, rightLinkTop.localScale.z);
 		
-		rightLinkBottom.rotation = Quaternion.FromToRotation(rightBottomLinkRot, rightBottomChassisPoint.position - rightBottomAxlePoint.position);
+		rightLinkBottom.rotation = Quaternion.FromToRotation(Vector3.up, rightBottomChassisPoint.position - rightBottomAxlePoint.position);
 		rightLinkBottom.localScale = new Vector3(rightLinkBottom.localScale.x, Vector3.Distance(rightBottomChassisPoint.position, rightBottomAxlePoint.position) * 100, rightLinkBottom.localScale.z);
 		
-		leftLinkTop.rotation = Quaternion.FromToRotation(leftTopLinkRot, leftTopChassisPoint.position - leftTopAxlePoint.position);
+		leftLinkTop.rotation = Quaternion.FromToRotation(Vector3.up, leftTopChassisPoint.position - leftTopAxlePoint.position);
 		leftLinkTop.localScale = new Vector3(leftLinkTop.localScale.x, Vector3.Distance(leftTopChassisPoint.position, leftTopAxlePoint.position) * 100, leftLinkTop.localScale.z);
 		
-		leftLinkBottom.rotation = Quaternion.FromToRotation(leftBottomLinkRot, leftBottomChassisPoint.position - leftBottomAxlePoint.position);
+		leftLinkBottom.rotation = Quaternion.FromToRotation(Vector3.up, leftBottomChassisPoint.position - leftBottomAxlePoint.position);
 		leftLinkBottom.localScale = new Vector3(leftLinkBottom.localScale.x, Vector3.Distance(leftBottomChassisPoint.position, leftBottomAxlePoint.position) * 100, leftLinkBottom.localScale.z);
 
-		driveline.rotation = Quaternion.FromToRotation(drivelineRot, drivelinePointChassis.position - drivelinePointAxle.position) * Quaternion.Euler(90, 0, 0);
+		driveline.rotation = Quaternion.FromToRotation(Vector3.up, drivelinePointChassis.position - drivelinePointAxle.position) * Quaternion.Euler(90, 0, 0);
 		driveline.localScale = new Vector3(driveline.localScale.x, driveline.localScale.y, Vector3.Distance(drivelinePointChassis.position, drivelinePointAxle.position) * 100);
 	}
 }

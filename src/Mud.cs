@@ -1,7 +1,8 @@
 /*
  * Every frameSkip physics steps, paints a 10 by 10 block into the normal map of a surface it
  * collides with. The ray runs from the other collider to the first contact point, and the block
- * goes at the hit UV.
+ * goes at the hit UV, moved in from the texture's right and top edges so that it fits; a surface
+ * with no normal map is left as it is.
  */
 using UnityEngine;
 
@@ -45,6 +46,8 @@ public class Mud : MonoBehaviour {
 				if(r != null)
 				{
 					Texture2D tex = r.material.GetTexture("_BumpMap") as Texture2D;		
+					if(tex == null)
+						return;
 	
 					Vector2 pixelUV = hit.textureCoord;
 					pixelUV.x *= tex.width;
@@ -52,7 +55,7 @@ public class Mud : MonoBehaviour {
 	
 					Debug.Log("UV: " + pixelUV.x);
 	
-					tex.SetPixels((int)pixelUV.x, (int)pixelUV.y, 10, 10, colors);
+					tex.SetPixels(Mathf.Min((int)pixelUV.x, tex.width - 10), Mathf.Min((int)pixelUV.y, tex.height - 10), 10, 10, colors);
 					tex.Apply();              
 				}
 			}

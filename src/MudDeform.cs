@@ -21,7 +21,7 @@ public class MudDeform : MonoBehaviour
     private MeshFilter unappliedMesh;
     public FallOff fallOff = FallOff.Gauss;
     /// <summary>
-    /// Filled only by OnCollisionEnter, with no duplicates; entries are never removed here.
+    /// Filled only by OnCollisionEnter, with no duplicates; an entry goes once its tyre is destroyed.
     /// </summary>
     private List<Transform> tires = new List<Transform>();
     public float radius = 1;
@@ -115,6 +115,7 @@ public class MudDeform : MonoBehaviour
         // Pushes last frame's pending deformation into its collider before any new deformation
         // starts.
         ApplyMeshCollider();
+        tires.RemoveAll(tire => !tire);
         for (int i = 0; i < tires.Count; i++)
         {
             var ray = new Ray(tires[i].position, Vector3.down);

@@ -42,7 +42,8 @@ public class SmoothFollowImproved : MonoBehaviour
 		x = 0;
 		y = SmoothFollowStatic.targetHeight;
 		// The rectangle is built from the screen positions of two corner objects as seen by the
-		// GUI camera, with y measured from Screen.height.
+		// GUI camera, with y measured down from the top of the screen; LateUpdate turns each touch
+		// the same way before testing it.
 		var x1 = guiCamera.WorldToScreenPoint(topLeftCorner.position).x;
 		var y1 = Screen.height - guiCamera.WorldToScreenPoint(topLeftCorner.position).y;
 		var x2 = guiCamera.WorldToScreenPoint(bottomRightCorner.position).x;
@@ -61,7 +62,7 @@ public class SmoothFollowImproved : MonoBehaviour
 			for(int i = 0; i < Input.touchCount; i++)
 			{
 				var touch = Input.GetTouch(i);
-				if(touchArea.Contains(touch.position) && touchIsEnabled)
+				if(touchArea.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)) && touchIsEnabled)
 				{
 					// x is an extra yaw in degrees, clamped to xMinLimit..xMaxLimit; y is the
 					// wanted height, clamped to minCameraHeight..maxCameraHeight.

@@ -10,9 +10,9 @@ public class Tips : MonoBehaviour
 	private System.Random random;
 	void Start()
 	{
-		// The cast applies before the multiply, so the seed is whole seconds times 1000; for
-		// example 2.7 seconds gives 2000.
-		random = new System.Random((int)Time.timeSinceLevelLoad*1000);
+		// The seed is the time since the level loaded in milliseconds; for example 2.7 seconds
+		// gives 2700.
+		random = new System.Random((int)(Time.timeSinceLevelLoad*1000));
 	}
 	
 	void OnEnable()

@@ -34,6 +34,11 @@ namespace Tests
 				Assert.Equal(6.6f, Height(game), 4);
 				game.Run("drag 640 360 0 10\ndrag 100 360 0 -10");
 				Assert.Equal(5f, Height(game), 4);
+				// The touch area is the screen's upper part, above the pedals.
+				game.Run("drag 640 200 0 -10");
+				Assert.Equal(5f, Height(game), 4);
+				game.Run("drag 640 500 0 -10");
+				Assert.Equal(6.6f, Height(game), 4);
 			}
 		}
 
@@ -86,6 +91,8 @@ namespace Tests
 		{
 			using (Game game = Race.Run())
 			{
+				// The first shot makes the screenshots folder where there is none yet.
+				Directory.Delete(Path.Combine(game.Data, "data", "screenshots"), true);
 				string shown = game.Run("key S");
 				string file = shown.Split('\n').First(l => l.StartsWith("Took screenshot to: ")).Substring(20).Trim();
 				Assert.Equal(Path.Combine(game.Data, "data", "screenshots"), Path.GetDirectoryName(file));
@@ -148,6 +155,20 @@ namespace Tests
 				Assert.Equal("RGBA(1.000, 0.000, 1.000, 1.000)", bumps.GetPixel(35, 35).ToString());
 				Assert.Equal("RGBA(0.000, 0.000, 0.000, 1.000)", bumps.GetPixel(33, 33).ToString());
 				Assert.Equal("RGBA(0.000, 0.000, 0.000, 0.000)", bumps.GetPixel(32, 32).ToString());
+
+				// On the bump map's top right edge the block still fits, and a surface with no bump
+				// map is left as it is.
+				game.Run("move \"Rear Left Wheel\" 4.9 0.6 34.9\n" + string.Join("\n", Enumerable.Repeat("hit Mud \"Rear Left Wheel\" 1", 10)));
+				Assert.Equal("RGBA(1.000, 0.000, 1.000, 1.000)", bumps.GetPixel(60, 60).ToString());
+				game.Component("Mud", "UnityEngine.MeshRenderer").material.SetTexture("_BumpMap", null);
+				Assert.DoesNotContain("Mud", game.Run(string.Join("\n", Enumerable.Repeat("hit Mud \"Rear Left Wheel\" 1", 10))));
+
+				// A tyre that is gone no longer dents: a repair high above the mud sets the truck
+				// down, and only the old wheel's place comes to lie just over the mud.
+				game.Run("move \"Vehicle Holder\" 0 5 33\nmove \"Rear Left Wheel\" 3 4.5 31.5\ntap Repair\nwait 0.1");
+				float[] shape = ((Array)filter.mesh.vertices).Cast<dynamic>().Select(v => (float)v.y).ToArray();
+				game.Run("wait 0.5");
+				Assert.Equal(shape, ((Array)filter.mesh.vertices).Cast<dynamic>().Select(v => (float)v.y).ToArray());
 			}
 		}
 

@@ -27,8 +27,9 @@ namespace Example
 			follow.target.localRotation = Quaternion.Euler(0f, -110f, 0f);
 			follow.vehicleHolder = holder.GetComponent<Rigidbody>();
 			follow.guiCamera = ui;
+			// The touch area is the screen's upper part, clear of the pedals along the bottom.
 			follow.topLeftCorner = Obj("Touch Area Top Left", uiRoot).At(-1.2f, 0.6f, 0f).transform;
-			follow.bottomRightCorner = Obj("Touch Area Bottom Right", uiRoot).At(1.2f, -0.6f, 0f).transform;
+			follow.bottomRightCorner = Obj("Touch Area Bottom Right", uiRoot).At(1.2f, -0.2f, 0f).transform;
 			main.gameObject.Add<HiResScreenShot>();
 			paused.Add<DisableTouchCamera>().camera = follow;
 
