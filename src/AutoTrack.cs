@@ -82,12 +82,13 @@ public class AutoTrack : MonoBehaviour
 	void OnEnable()
 	{
 		// The first enable runs before Start and only records where the holder sits; later enables
-		// move it back there.
+		// move it back there and build the road anew, as OnDisable took it down.
 		if (firstRun) {
 			startingPos = vehicleHolder.position;
 			firstRun = false;
 		} else {
 			vehicleHolder.position = startingPos;
+			Start();
 		}
 
 		ChangeSeries(GameManager.SelectedLevel);
@@ -99,6 +100,10 @@ public class AutoTrack : MonoBehaviour
 			Destroy(piece.gameObject);
 		}
 		currentPieces.Clear();
+		foreach (Transform piece in trackPiecePool) {
+			Destroy(piece.gameObject);
+		}
+		trackPiecePool.Clear();
 	}
 	
 	public void UpdateTrack()

@@ -29,7 +29,7 @@ public class Camera_Rotate_GUI : MonoBehaviour {
 	
 	void OnEnable () {
 		StartCoroutine(InitCamera());
-		x = transform.rotation.eulerAngles.x;
+		x = transform.rotation.eulerAngles.y;
 	}
 	
 	void Update () {

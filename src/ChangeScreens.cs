@@ -21,7 +21,7 @@ public class ChangeScreens : MonoBehaviour
 	void OnClick()
 	{
 		if (changeAfterDelay) {
-			StartCoroutine(Delay());
+			StartCoroutine(Delay(delayTime));
 			return;
 		}
 
@@ -32,7 +32,7 @@ public class ChangeScreens : MonoBehaviour
 	void Start()
 	{
 		if (autoChangeAfterDelay) {
-			StartCoroutine(Delay ());
+			StartCoroutine(Delay (autoDelayTime));
 		}
 	}
 
@@ -55,9 +55,9 @@ public class ChangeScreens : MonoBehaviour
 		}
 	}
 
-	IEnumerator Delay()
+	IEnumerator Delay(float time)
 	{
-		yield return new WaitForSeconds(delayTime);
+		yield return new WaitForSeconds(time);
 		Change ();
 	}
 }

@@ -17,7 +17,7 @@ public class ChangeScreensFinal : MonoBehaviour {
   {
     if (changeAfterDelay)
     {
-      StartCoroutine(Delay());
+      StartCoroutine(Delay(delayTime));
     }
     else
     {
@@ -29,7 +29,7 @@ public class ChangeScreensFinal : MonoBehaviour {
   {
     if (autoChangeAfterDelay)
     {
-      StartCoroutine(Delay());
+      StartCoroutine(Delay(autoDelayTime));
     }
   }
 
@@ -53,9 +53,9 @@ public class ChangeScreensFinal : MonoBehaviour {
     }
   }
 
-  IEnumerator Delay()
+  IEnumerator Delay(float time)
   {
-    yield return new WaitForSeconds(delayTime);
+    yield return new WaitForSeconds(time);
     Change();
   }
 

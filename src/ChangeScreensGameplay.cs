@@ -20,7 +20,7 @@ public class ChangeScreensGameplay : MonoBehaviour {
   {
     if (changeAfterDelay)
     {
-      StartCoroutine(Delay());
+      StartCoroutine(Delay(delayTime));
     }
     else
     {
@@ -32,7 +32,7 @@ public class ChangeScreensGameplay : MonoBehaviour {
   {
     if (autoChangeAfterDelay)
     {
-      StartCoroutine(Delay());
+      StartCoroutine(Delay(autoDelayTime));
     }
   }
 
@@ -65,9 +65,9 @@ public class ChangeScreensGameplay : MonoBehaviour {
     }
   }
 
-  IEnumerator Delay()
+  IEnumerator Delay(float time)
   {
-    yield return new WaitForSeconds(delayTime);
+    yield return new WaitForSeconds(time);
     Change();
   }
 

@@ -59,6 +59,7 @@ public class Controls : MonoBehaviour
 			Destroy (Throttle.gameObject);
 			Destroy (Brake.gameObject);
 		}
+		Destroy (currentControls);
 	}
 
 	// Use this for initialization
@@ -78,8 +79,9 @@ public class Controls : MonoBehaviour
 		
 		ControlsManager.Handedness = (Handedness)handednessIndex;
 		
-		// The old prefab instance is destroyed before a new one is spawned for the new setting.
-		Destroy (currentControls);
+		// The old prefab instance is destroyed at once, before a new one is spawned for the new
+		// setting, so that the lookup by name finds only the new sliders.
+		DestroyImmediate (currentControls);
 		SpawnControls ();
 	}
 
@@ -93,7 +95,7 @@ public class Controls : MonoBehaviour
 
 		ControlsManager.ControlLayout = (ControlLayout)layoutIndex;
 
-		Destroy (currentControls);
+		DestroyImmediate (currentControls);
 		SpawnControls ();
 	}
 

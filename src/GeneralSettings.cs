@@ -48,12 +48,12 @@ public class GeneralSettings : MonoBehaviour
 		if(SaveManager.GetSeason3Completed())
 		{
 			NGUITools.SetActive(proMode, true);
-			NGUITools.SetActive(helmetCam, true);
+			NGUITools.SetActive(helmetCam, SaveManager.GetFPVUnlocked());
 		}
 		else
 		{
 			NGUITools.SetActive(proMode, false);
-			NGUITools.SetActive(helmetCam, false);
+			NGUITools.SetActive(helmetCam, SaveManager.GetFPVUnlocked());
 		}
 
 

@@ -34,6 +34,7 @@ public class LevelSelect : MonoBehaviour {
 		previous.OnPressed += PreviousTrack;
 		
 		selectedTrackIndex = GameManager.SelectedTrack;
+		selectedLevelLength = GameManager.GetLevelLength();
 		StartCoroutine(WaitAFrame());
 	}
 	

@@ -74,6 +74,7 @@ public class Tuning : MonoBehaviour
         
         stiffnessLock.isChecked = false;
         dampeningLock.isChecked = false;
+        Destroy(vehicleSelect);
         
         SaveManager.SetTuning(GameManager.SelectedLevel, GameManager.SelectedTrack, VehicleManager.SelectedVehicle, VehicleManager.front.spring * frontSusp.Count, VehicleManager.front.damper * frontSusp.Count, VehicleManager.rear.spring * rearSusp.Count, VehicleManager.rear.damper * rearSusp.Count);
     }

@@ -35,5 +35,6 @@ public class ULTRA4logoTween : MonoBehaviour
         topLeft.gameObject.SetActive(false);
         topRight.gameObject.SetActive(false);
         bottomLeft.gameObject.SetActive(false);
+        bottomRight.gameObject.SetActive(false);
     }
 }

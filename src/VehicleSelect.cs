@@ -109,6 +109,7 @@ public class VehicleSelect : MonoBehaviour
 		switch(VehicleManager.SelectedVehicle)
 		{
 			case Vehicles.Stock:
+				isUnlocked = true;
 			break;
 			
 			case Vehicles.Modified:

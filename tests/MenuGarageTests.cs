@@ -67,6 +67,17 @@ namespace Tests
 				game.Run("drag 640 360 100 0\nwait 1");
 				float yaw = (float)((dynamic)game.Find("Camera Pivot")).transform.eulerAngles.y;
 				Assert.InRange(yaw, 20f, 60f);
+
+				// Put away and back, the camera keeps its heading and the road is laid anew.
+				dynamic pivot = game.Find("Camera Pivot"), track = game.Find("Auto Track");
+				pivot.SetActive(false);
+				pivot.SetActive(true);
+				track.SetActive(false);
+				track.SetActive(true);
+				game.Run("wait 1");
+				Assert.InRange((float)pivot.transform.eulerAngles.y, yaw - 1f, yaw + 1f);
+				Assert.Equal(13, Road(game).Count);
+				Assert.DoesNotContain("error", game.Run("enter \"Road Gate\" \"Gate Triggerer\""));
 			}
 		}
 
@@ -196,6 +207,7 @@ namespace Tests
 
 				// A track with no tuning of its own starts from the truck's previous tuning.
 				game.Run("tap Next\nslide \"Stiffness Front\" 1\ntap \"Next Track\"");
+				Assert.Single(game.Run("look \"Setup Screen\"").Split('\n'), line => line.Contains("Vehicle Select(Clone)/Vehicle Name"));
 				screen = game.Screen("Tuning");
 				Assert.Equal("40%", screen["Stiffness Front Value"]);
 				Assert.Equal("40%", screen["Stiffness Rear Value"]);

@@ -1,6 +1,7 @@
 // The main menu: navigation between the screens, the general settings, the touch controls, the
 // unlock everything dialogs, the news ticker and the service buttons.
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -43,7 +44,9 @@ namespace Tests
 		{
 			using (Game game = new Game())
 			{
-				game.Run("wait 4\nwait 10");
+				game.Run("wait 4\nwait 5");
+				Assert.Contains("Intro/Welcome", game.Screen("UI Root").Keys);
+				game.Run("wait 5");
 				Dictionary<string, string> screen = game.Screen("UI Root");
 				Assert.DoesNotContain("Intro/Welcome", screen.Keys);
 				Assert.Contains("Main/Time Trials", screen.Keys);
@@ -117,6 +120,13 @@ namespace Tests
 				game.Run("slide SFX 0.6\ntap Back");
 				Assert.Equal(0.6f, (float)game.Static("GameManager", "SFX"));
 				Assert.Equal("0.3,0.6,0,0,0,0,0", game.Pref("Options"));
+
+				// The helmet cam row comes with its unlock, the pro mode row only after Season 3.
+				game.Call("SaveManager", "SetFPVUnlocked");
+				game.Run("tap Options");
+				screen = game.Screen("General Panel");
+				Assert.Equal("OFF", screen["Helmet Cam Row/Helmet Cam Value"]);
+				Assert.DoesNotContain("Pro Mode Row/Pro Mode Value", screen.Keys);
 			}
 			using (Game later = new Game(data))
 			{
@@ -160,6 +170,9 @@ namespace Tests
 				}
 				game.Run("tap Layout\ntap Hand\ntap Back");
 				Assert.Equal("0.5,1,1,1,1,0,0", game.Pref("Options"));
+				// Shown again, the panel holds one set of controls.
+				game.Run("tap Options\ntap Controls");
+				Assert.Single(((System.Collections.IEnumerable)game.Find("Controls Panel").transform).Cast<dynamic>(), child => ((string)child.name).EndsWith("(Clone)"));
 			}
 			using (Game later = new Game(data))
 			{

@@ -14,7 +14,11 @@ namespace Tests
 			using (Game first = new Game())
 			{
 				data = first.Data;
-				string shown = first.Run("wait 4");
+				// The logo's four corners fly in, then all four go.
+				string shown = first.Run("wait 1.5");
+				dynamic logo = first.Component("Logo", "ULTRA4logoTween");
+				Assert.False((bool)logo.bottomRight.gameObject.activeSelf || (bool)logo.topLeft.gameObject.activeSelf);
+				shown += first.Run("wait 2.5");
 				Assert.True(shown.IndexOf("scene: Splash") < shown.IndexOf("scene: MainMenu"));
 				Assert.Contains("UI Root/Intro/Welcome", first.Look().Keys);
 				// England, track 2, Modified, paint 2; music at 0.3, sfx 0.8, Bottom, left hand

@@ -52,7 +52,7 @@ namespace Example
 			// The intro moves on at a tap, or by itself after a while.
 			ChangeScreens intoMenu = Go(intro, "Continue", main);
 			intoMenu.autoChangeAfterDelay = true;
-			intoMenu.autoDelayTime = intoMenu.delayTime = 10f;
+			intoMenu.autoDelayTime = 10f;
 
 			career = Panel("Career Screen", root, false);
 			vehicles = Panel("Vehicle Screen", root, false);
