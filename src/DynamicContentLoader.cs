@@ -80,10 +80,10 @@ public class DynamicContentLoader : MonoBehaviour {
 
     /// <summary>
     /// Compares the remote version with the one saved under ImageVersion. Only a successful
-    /// response other than "1" can start a download. A first run or a higher remote number saves
-    /// that number and downloads; anything else loads the cached files for the saved version.
-    /// Example: saved 3 and remote 4 downloads and saves 4, while remote 3 reloads the version 3
-    /// files. int.Parse throws on non-numeric text.
+    /// response other than "1" can start a download. A first run or a higher remote number
+    /// downloads, and a downloaded image saves that number; anything else loads the cached files
+    /// for the saved version. Example: saved 3 and remote 4 downloads and saves 4, while remote 3
+    /// reloads the version 3 files. int.Parse throws on non-numeric text.
     /// </summary>
     private void CheckBillboardVersion(string text)
     {
@@ -100,7 +100,6 @@ public class DynamicContentLoader : MonoBehaviour {
         if (!text.Equals("1") && success) {
             if (hasLocalVersion) {
                 if (versionNumber > localVersion) {
-                    PlayerPrefs.SetInt(versionNumberSaveKey, versionNumber);
                     SetBillboardImagesWeb(string.Empty, versionNumber.ToString());
                 }
                 else {
@@ -108,7 +107,6 @@ public class DynamicContentLoader : MonoBehaviour {
                 }
             }
             else {
-                PlayerPrefs.SetInt(versionNumberSaveKey, versionNumber);
                 SetBillboardImagesWeb(string.Empty, versionNumber.ToString());
             }
         }
@@ -195,6 +193,7 @@ public class DynamicContentLoader : MonoBehaviour {
             www.LoadImageIntoTexture(downloadedTexture);
             billboardMaterials[matIndex].mainTexture = downloadedTexture;
             if (isWeb) {
+                PlayerPrefs.SetInt(versionNumberSaveKey, versionNumber);
                 File.WriteAllBytes(Application.persistentDataPath + "/" + localBillboardBaseName + (matIndex + 1) + "-" +
                                    versionNumber + ".png", downloadedTexture.EncodeToPNG());
             }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public static class SaveManager
 {
@@ -15,8 +16,8 @@ public static class SaveManager
             string[] tempStrings = values.Split(	','	);
             OptionsValues optValues = new OptionsValues();
 
-            optValues.musicVolume = float.Parse(tempStrings[0]);
-            optValues.sfxVolume = float.Parse(tempStrings[1]);
+            optValues.musicVolume = float.Parse(tempStrings[0], CultureInfo.InvariantCulture);
+            optValues.sfxVolume = float.Parse(tempStrings[1], CultureInfo.InvariantCulture);
 			Debug.Log(tempStrings[2] + "  " + tempStrings[3]);
 			optValues.controlLayout = (ControlLayout)int.Parse(tempStrings[2]);
 			optValues.handedness = (Handedness)int.Parse(tempStrings[3]);
@@ -66,7 +67,7 @@ public static class SaveManager
     public static void SetOptions(float musicVolume, float sfxVolume, ControlLayout controlLayout, Handedness handedness, OptionsOnOff gfxMode, OptionsOnOff proMode, OptionsOnOff helmetMode)
     {
         string key = "Options";
-        string values = string.Format("{0},{1},{2},{3},{4},{5},{6}", musicVolume, sfxVolume, (int)controlLayout, (int)handedness, (int)gfxMode, (int)proMode, (int)helmetMode);
+        string values = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6}", musicVolume, sfxVolume, (int)controlLayout, (int)handedness, (int)gfxMode, (int)proMode, (int)helmetMode);
 
         PlayerPrefs.SetString(key, values);
     }
@@ -123,10 +124,10 @@ public static class SaveManager
 			string[] tempStrings = values.Split(	','	);
 			return new TuningValues()
 			{
-				frontStiffness = float.Parse(tempStrings[0]),
-				frontDampening = float.Parse(tempStrings[1]),
-				rearStiffness = float.Parse(tempStrings[2]),
-				rearDampening = float.Parse(tempStrings[3])
+				frontStiffness = float.Parse(tempStrings[0], CultureInfo.InvariantCulture),
+				frontDampening = float.Parse(tempStrings[1], CultureInfo.InvariantCulture),
+				rearStiffness = float.Parse(tempStrings[2], CultureInfo.InvariantCulture),
+				rearDampening = float.Parse(tempStrings[3], CultureInfo.InvariantCulture)
 			};
 		}
 		else if(PlayerPrefs.HasKey(string.Format("PreviousTuning,{0}",  truck.ToString())))
@@ -136,10 +137,10 @@ public static class SaveManager
 			string[] tempStrings = values.Split(	','	);
 			TuningValues tuning = new TuningValues()
 			{
-				frontStiffness = float.Parse(tempStrings[0]),
-				frontDampening = float.Parse(tempStrings[1]),
-				rearStiffness = float.Parse(tempStrings[2]),
-				rearDampening = float.Parse(tempStrings[3])
+				frontStiffness = float.Parse(tempStrings[0], CultureInfo.InvariantCulture),
+				frontDampening = float.Parse(tempStrings[1], CultureInfo.InvariantCulture),
+				rearStiffness = float.Parse(tempStrings[2], CultureInfo.InvariantCulture),
+				rearDampening = float.Parse(tempStrings[3], CultureInfo.InvariantCulture)
 			};	
 			SetTuning(level, track, truck, tuning.frontStiffness,tuning.frontDampening, tuning.rearStiffness, tuning.rearDampening);
 			return tuning;
@@ -332,7 +333,7 @@ public static class SaveManager
 	public static void SetTuning(Levels level, int track, Vehicles truck, float frontStiffness, float frontDampening, float rearStiffness, float rearDampening)
 	{
 		string key = string.Format("Tuning,{0},{1},{2}",  level.ToString(), track.ToString(), truck.ToString());
-		string values = string.Format("{0},{1},{2},{3}", frontStiffness,frontDampening, rearStiffness, rearDampening);
+		string values = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", frontStiffness,frontDampening, rearStiffness, rearDampening);
 
 		PlayerPrefs.SetString(key, values);
 		SetPreviousTuning(truck, frontStiffness, frontDampening, rearStiffness, rearDampening);
@@ -341,7 +342,7 @@ public static class SaveManager
 	public static void SetPreviousTuning(Vehicles truck, float frontStiffness, float frontDampening, float rearStiffness, float rearDampening)
 	{
 		string key = string.Format("PreviousTuning,{0}", truck.ToString());
-		string values = string.Format("{0},{1},{2},{3}", frontStiffness, frontDampening, rearStiffness, rearDampening);
+		string values = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", frontStiffness, frontDampening, rearStiffness, rearDampening);
 	
 		PlayerPrefs.SetString(key, values);
 	}

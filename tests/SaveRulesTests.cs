@@ -1,4 +1,5 @@
 // The rules the saving and naming rest on, through the game's own static code.
+using System.Globalization;
 using Xunit;
 
 namespace Tests
@@ -6,25 +7,38 @@ namespace Tests
 	public class SaveRulesTests
 	{
 		[Fact]
-		public void OptionsComeBackFromTheirFileOnTheNextStart()
+		public void OptionsAndTuningComeBackFromTheirFileOnTheNextStartOnADeviceWithDecimalCommas()
 		{
 			string data;
-			using (Game first = new Game())
+			CultureInfo device = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			comma.NumberFormat.NumberDecimalSeparator = ",";
+			CultureInfo.CurrentCulture = comma;
+			try
 			{
-				data = first.Data;
-				// music, sfx, layout Stacked, left hand, graphics off, pro mode on, helmet on
-				first.Call("SaveManager", "SetOptions", 0.25f, 0.75f, 3, 1, 0, 1, 1);
+				using (Game first = new Game())
+				{
+					data = first.Data;
+					// music, sfx, layout Stacked, left hand, graphics off, pro mode on, helmet on
+					first.Call("SaveManager", "SetOptions", 0.25f, 0.75f, 3, 1, 0, 1, 1);
+					first.Call("SaveManager", "SetTuning", 2, 3, 1, 450.5f, 12.25f, 300f, 8.5f);
+				}
+				using (Game second = new Game(data))
+				{
+					dynamic options = second.Call("SaveManager", "GetOptions");
+					Assert.Equal(0.25f, (float)options.musicVolume);
+					Assert.Equal(0.75f, (float)options.sfxVolume);
+					Assert.Equal("Stacked", options.controlLayout.ToString());
+					Assert.Equal("Left", options.handedness.ToString());
+					Assert.Equal("Off", options.gfxMode.ToString());
+					Assert.Equal("On", options.proMode.ToString());
+					Assert.Equal("On", options.helmetMode.ToString());
+					dynamic tuning = second.Call("SaveManager", "GetTuning", 2, 3, 1);
+					Assert.Equal(new[] { 450.5f, 12.25f, 300f, 8.5f }, new[] { (float)tuning.frontStiffness, (float)tuning.frontDampening, (float)tuning.rearStiffness, (float)tuning.rearDampening });
+				}
 			}
-			using (Game second = new Game(data))
+			finally
 			{
-				dynamic options = second.Call("SaveManager", "GetOptions");
-				Assert.Equal(0.25f, (float)options.musicVolume);
-				Assert.Equal(0.75f, (float)options.sfxVolume);
-				Assert.Equal("Stacked", options.controlLayout.ToString());
-				Assert.Equal("Left", options.handedness.ToString());
-				Assert.Equal("Off", options.gfxMode.ToString());
-				Assert.Equal("On", options.proMode.ToString());
-				Assert.Equal("On", options.helmetMode.ToString());
+				CultureInfo.CurrentCulture = device;
 			}
 		}
 
