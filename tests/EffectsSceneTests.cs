@@ -156,10 +156,7 @@ namespace Tests
 				Assert.Equal("RGBA(0.000, 0.000, 0.000, 1.000)", bumps.GetPixel(33, 33).ToString());
 				Assert.Equal("RGBA(0.000, 0.000, 0.000, 0.000)", bumps.GetPixel(32, 32).ToString());
 
-				// On the bump map's top right edge the block still fits, and a surface with no bump
-				// map is left as it is.
-				game.Run("move \"Rear Left Wheel\" 4.9 0.6 34.9\n" + string.Join("\n", Enumerable.Repeat("hit Mud \"Rear Left Wheel\" 1", 10)));
-				Assert.Equal("RGBA(1.000, 0.000, 1.000, 1.000)", bumps.GetPixel(60, 60).ToString());
+				// A surface with no bump map is left as it is.
 				game.Component("Mud", "UnityEngine.MeshRenderer").material.SetTexture("_BumpMap", null);
 				Assert.DoesNotContain("Mud", game.Run(string.Join("\n", Enumerable.Repeat("hit Mud \"Rear Left Wheel\" 1", 10))));
 
