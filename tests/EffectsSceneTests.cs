@@ -163,9 +163,10 @@ namespace Tests
 				// A tyre that is gone no longer dents: a repair high above the mud sets the truck
 				// down, and only the old wheel's place comes to lie just over the mud.
 				game.Run("move \"Vehicle Holder\" 0 5 33\nmove \"Rear Left Wheel\" 3 4.5 31.5\ntap Repair\nwait 0.1");
-				float[] shape = ((Array)filter.mesh.vertices).Cast<dynamic>().Select(v => (float)v.y).ToArray();
+				Func<float[]> heights = () => ((Array)filter.mesh.vertices).Cast<dynamic>().Select(v => (float)v.y).ToArray();
+				float[] shape = heights();
 				game.Run("wait 0.5");
-				Assert.Equal(shape, ((Array)filter.mesh.vertices).Cast<dynamic>().Select(v => (float)v.y).ToArray());
+				Assert.Equal(shape, heights());
 			}
 		}
 
