@@ -6,10 +6,6 @@ public class TurnFloatingStatusTowardsCamera : MonoBehaviour
 
 {
 
-    public TurnFloatingStatusTowardsCamera()
-        {
-        }
-
     void Start()
     {
     

@@ -102,10 +102,6 @@ public class Winch : MonoBehaviour
 
 	private bool shouldReelOut;
 
-	public Winch()
-	{
-	}
-
 	/// <summary>
 	/// Drops the anchor, hides the line and releases the winch brake. lineVertCount is reset only
 	/// at the next attach in LateUpdate.
