@@ -78,7 +78,7 @@ public class Winch : MonoBehaviour
 
 	public int lowerSpeed = 4;
 
-	private RaycastHit hit2;
+	private RaycastHit lastBlockedHit;
 
 	public GUIStyle winchIn;
 
@@ -122,58 +122,58 @@ public class Winch : MonoBehaviour
 	/// and a miss turns it by half toward the blocked bound. The method recurses until two
 	/// successive gaps differ by less than one degree. Example: a 90 degree gap goes to 45, then
 	/// 22.5, and so on down to about 0.7, where the change falls under one degree and the search
-	/// stops. The bend goes at hit2, the last point that a blocked ray struck.
+	/// stops. The bend goes at lastBlockedHit, the last point that a blocked ray struck.
 	/// </summary>
 	private void FindNextPoint()
 	{
 		this.nextPointCount++;
 		this.lastAngleBetween = this.currentAngleBetween;
-		float single = 0.4f;
+		float traceLift = 0.4f;
 		RaycastHit hit;
 		if (Physics.Raycast(this.currentNearestPoint, this.currentDirection, out hit, 15f, this.lineLayers.value))
 		{
-			this.hit2 = hit;
+			this.lastBlockedHit = hit;
 			this.loDirection = this.currentDirection;
 			this.currentAngleBetween = Vector3.Angle(this.currentDirection, this.hiDirection);
-			float single1 = this.currentAngleBetween / 2f;
-			this.currentDirection = Quaternion.Euler(single1, 0f, 0f) * this.currentDirection;
+			float halfAngle = this.currentAngleBetween / 2f;
+			this.currentDirection = Quaternion.Euler(halfAngle, 0f, 0f) * this.currentDirection;
 			if (Mathf.Abs(this.lastAngleBetween - this.currentAngleBetween) >= 1f)
 			{
 				Debug.DrawRay(this.currentNearestPoint, this.currentDirection, Color.yellow, 3f);
 				this.FindNextPoint();
 				return;
 			}
-			Vector3 point = this.hit2.point;
+			Vector3 point = this.lastBlockedHit.point;
 			this.currentAngleBetween = 0f;
 			this.lastAngleBetween = 0f;
 			this.lineRenderer.SetVertexCount(this.lineVertCount);
 			// The drawn vertex sits 0.05 above the hit, but the next trace starts 0.4 above it,
 			// farther off the surface it just struck.
 			this.lineRenderer.SetPosition(this.lineVertCount - 1, point + new Vector3(0f, 0.05f, 0f));
-			this.lineVertices.Add(point + new Vector3(0f, single, 0f));
+			this.lineVertices.Add(point + new Vector3(0f, traceLift, 0f));
 			this.lineVertCount++;
-			this.currentNearestPoint = point + new Vector3(0f, single, 0f);
+			this.currentNearestPoint = point + new Vector3(0f, traceLift, 0f);
 		}
 		else
 		{
 			this.hiDirection = this.currentDirection;
 			this.currentAngleBetween = Vector3.Angle(this.currentDirection, this.loDirection);
-			float single2 = this.currentAngleBetween / 2f;
-			this.currentDirection = Quaternion.Euler(-single2, 0f, 0f) * this.currentDirection;
+			float halfAngle = this.currentAngleBetween / 2f;
+			this.currentDirection = Quaternion.Euler(-halfAngle, 0f, 0f) * this.currentDirection;
 			if (Mathf.Abs(this.lastAngleBetween - this.currentAngleBetween) >= 1f)
 			{
 				Debug.DrawRay(this.currentNearestPoint, this.currentDirection, Color.red, 3f);
 				this.FindNextPoint();
 				return;
 			}
-			Vector3 vector3 = this.hit2.point;
+			Vector3 point = this.lastBlockedHit.point;
 			this.currentAngleBetween = 0f;
 			this.lastAngleBetween = 0f;
 			this.lineRenderer.SetVertexCount(this.lineVertCount);
-			this.lineRenderer.SetPosition(this.lineVertCount - 1, vector3 + new Vector3(0f, 0.05f, 0f));
-			this.lineVertices.Add(vector3 + new Vector3(0f, single, 0f));
+			this.lineRenderer.SetPosition(this.lineVertCount - 1, point + new Vector3(0f, 0.05f, 0f));
+			this.lineVertices.Add(point + new Vector3(0f, traceLift, 0f));
 			this.lineVertCount++;
-			this.currentNearestPoint = vector3 + new Vector3(0f, single, 0f);
+			this.currentNearestPoint = point + new Vector3(0f, traceLift, 0f);
 		}
 	}
 
@@ -183,7 +183,7 @@ public class Winch : MonoBehaviour
 		{
 			// Cancels on any negative Vertical input, or once the anchor is less than 0.5 ahead of
 			// this transform in world z.
-			if (Input.GetAxis("Vertical") < 0f || (double)(this.anchor.position.z - base.transform.position.z) < 0.5)
+			if (Input.GetAxis("Vertical") < 0f || this.anchor.position.z - base.transform.position.z < 0.5)
 			{
 				this.CancelWinch();
 				return;
@@ -231,7 +231,7 @@ public class Winch : MonoBehaviour
 				this.ReelOut();
 				this.shouldStopFalling = false;
 			}
-			else if ((Input.GetAxis("Horizontal") > 0f || this.shouldReelIn) && (double)this.chassis.rigidbody.velocity.magnitude * 2.237 < (double)this.liftSpeed)
+			else if ((Input.GetAxis("Horizontal") > 0f || this.shouldReelIn) && this.chassis.rigidbody.velocity.magnitude * 2.237 < this.liftSpeed)
 			{
 				this.ReelIn();
 				this.shouldStopFalling = false;
@@ -279,18 +279,18 @@ public class Winch : MonoBehaviour
 				this.loDirection = Vector3Extensions.DirectionTo(this.currentNearestPoint, base.transform.position);
 				Debug.DrawRay(this.currentNearestPoint, this.loDirection, Color.green, 3f);
 				this.currentAngleBetween = Vector3.Angle(this.hiDirection, this.loDirection);
-				float single = this.currentAngleBetween / 2f;
+				float halfAngle = this.currentAngleBetween / 2f;
 				// The rotation is about world x, so each half-angle step tilts only within the y-z
 				// plane.
-				this.currentDirection = Quaternion.Euler(single, 0f, 0f) * this.loDirection;
+				this.currentDirection = Quaternion.Euler(halfAngle, 0f, 0f) * this.loDirection;
 				Debug.DrawRay(this.currentNearestPoint, this.currentDirection, Color.blue, 3f);
-				this.hit2 = raycastHit;
+				this.lastBlockedHit = raycastHit;
 				this.FindNextPoint();
 				Debug.DrawRay(this.currentNearestPoint, this.currentDirection, Color.green, 3f);
 				call++;
 				this.GetObstructions(call);
-				Debug.Log(string.Concat("Calls: ", call));
-				Debug.Log(string.Concat("Current Point", this.currentNearestPoint));
+				Debug.Log("Calls: " + call);
+				Debug.Log("Current Point" + this.currentNearestPoint);
 			}
 			else
 			{
@@ -383,7 +383,7 @@ public class Winch : MonoBehaviour
 	/// </summary>
 	private void ReelOut()
 	{
-		this.lastDistance = this.lastDistance + (float)this.lowerSpeed / 80f;
+		this.lastDistance = this.lastDistance + this.lowerSpeed / 80f;
 		this.shouldReelOut = false;
 		PlayerCar1.winchBrake = false;
 	}
