@@ -135,27 +135,27 @@ public class Dust_Tire : MonoBehaviour
     /// </summary>
     private AudioSource CreateAudioSource(AudioClip clip, bool loop, bool playImmediately, Vector3 position)
     {
-        GameObject gameObject = new GameObject("audio");
-        gameObject.transform.parent = transform;
-        gameObject.transform.localPosition = position;
-        gameObject.transform.localRotation = Quaternion.identity;
-        gameObject.AddComponent(typeof(AudioSource));
-        gameObject.audio.clip = clip;
-        gameObject.audio.playOnAwake = true;
+        GameObject audioObject = new GameObject("audio");
+        audioObject.transform.parent = transform;
+        audioObject.transform.localPosition = position;
+        audioObject.transform.localRotation = Quaternion.identity;
+        audioObject.AddComponent(typeof(AudioSource));
+        audioObject.audio.clip = clip;
+        audioObject.audio.playOnAwake = true;
         if (loop)
         {
-            gameObject.audio.volume = 0f;
-            gameObject.audio.loop = true;
+            audioObject.audio.volume = 0f;
+            audioObject.audio.loop = true;
         }
         else
         {
-            gameObject.audio.loop = false;
+            audioObject.audio.loop = false;
         }
         if (playImmediately)
         {
-            gameObject.audio.Play();
+            audioObject.audio.Play();
         }
-        return gameObject.audio;
+        return audioObject.audio;
     }
 
     private void Start()
@@ -183,28 +183,28 @@ public class Dust_Tire : MonoBehaviour
         rockSkidSource.volume = GameManager.SFX * rockSkidVolume;
         // Pitch follows wheel spin, clamped to 0.5–3: 45 rad/s gives 1.6, while 6 rad/s gives 0.3
         // and is raised to 0.5.
-        float num = rigidbody.angularVelocity.magnitude / 30f + 0.1f;
-        if (num > 3f)
+        float pitchFactor = rigidbody.angularVelocity.magnitude / 30f + 0.1f;
+        if (pitchFactor > 3f)
         {
-            num = 3f;
+            pitchFactor = 3f;
         }
-        if (num < 0.5f)
+        if (pitchFactor < 0.5f)
         {
-            num = 0.5f;
+            pitchFactor = 0.5f;
         }
-        dirtRollSource.pitch = dirtRollPitch * num;
-        dirtSkidSource.pitch = dirtSkidPitch * num;
-        rockRollSource.pitch = rockRollPitch * num;
-        rockSkidSource.pitch = rockSkidPitch * num;
+        dirtRollSource.pitch = dirtRollPitch * pitchFactor;
+        dirtSkidSource.pitch = dirtSkidPitch * pitchFactor;
+        rockRollSource.pitch = rockRollPitch * pitchFactor;
+        rockSkidSource.pitch = rockSkidPitch * pitchFactor;
         // The flags, in order, are dirt skid, dirt roll, rock skid, rock roll, dust and chunks.
         // All start false, so a slow or airborne wheel silences every loop and stops both
         // emitters.
-        bool enabled = false;
-        bool enabled2 = false;
-        bool enabled3 = false;
-        bool enabled4 = false;
-        bool enabled5 = false;
-        bool enabled6 = false;
+        bool dirtSkid = false;
+        bool dirtRoll = false;
+        bool rockSkid = false;
+        bool rockRoll = false;
+        bool dust = false;
+        bool chunks = false;
         // Surface speed minus travel speed: with radius 0.5 and 30 rad/s the surface moves at 15,
         // so at 5 m/s the slip is 10, which is above 8, and the wheel counts as spinning.
         slipFactor = rigidbody.angularVelocity.magnitude * radius - rigidbody.velocity.magnitude;
@@ -246,50 +246,50 @@ public class Dust_Tire : MonoBehaviour
                 particleDust.startColor = Color.grey;
                 if (spinning)
                 {
-                    enabled5 = true;
-                    enabled3 = true;
+                    dust = true;
+                    rockSkid = true;
                 }
                 else if (skidding)
                 {
-                    enabled3 = true;
-                    enabled5 = true;
+                    rockSkid = true;
+                    dust = true;
                 }
                 else
                 {
-                    enabled4 = true;
-                    enabled5 = false;
+                    rockRoll = true;
+                    dust = false;
                 }
             }
             else if (onDirt)
             {
                 particleDust.startSize = rigidbody.angularVelocity.magnitude / 35f;
                 // Dirt always throws dust, and chunks fly only while the wheel spins or skids.
-                enabled5 = true;
+                dust = true;
                 if (spinning)
                 {
-                    enabled = true;
-                    enabled6 = true;
+                    dirtSkid = true;
+                    chunks = true;
                 }
                 else if (skidding)
                 {
-                    enabled = true;
-                    enabled6 = true;
+                    dirtSkid = true;
+                    chunks = true;
                 }
                 else
                 {
-                    enabled2 = true;
-                    enabled6 = false;
+                    dirtRoll = true;
+                    chunks = false;
                 }
                 particleDust.startColor = defaultColor;
             }
         }
         // Applying every flag each frame switches off whatever the chosen case did not select.
-        dirtRollSource.enabled = enabled2;
-        dirtSkidSource.enabled = enabled;
-        rockRollSource.enabled = enabled4;
-        rockSkidSource.enabled = enabled3;
-        particleDust.enableEmission = enabled5;
-        particleChunk.enableEmission = enabled6;
+        dirtRollSource.enabled = dirtRoll;
+        dirtSkidSource.enabled = dirtSkid;
+        rockRollSource.enabled = rockRoll;
+        rockSkidSource.enabled = rockSkid;
+        particleDust.enableEmission = dust;
+        particleChunk.enableEmission = chunks;
     }
 
     private void OnCollisionEnter(Collision col)
@@ -307,7 +307,7 @@ public class Dust_Tire : MonoBehaviour
                 flatSound.Play();
             }
         }
-        Vector3 zero;
+        Vector3 contactPosition;
         // Layer 28 sets the rock flag and layer 27 the dirt flag; both report contact and move the
         // emitters to the first contact point.
         if (col.gameObject.layer == 28)
@@ -317,9 +317,9 @@ public class Dust_Tire : MonoBehaviour
             if (col.contacts.Length>0)
             {
                 hitPoint = col.contacts[0];
-                zero = hitPoint.point;
-                chunkEmitter.transform.position = zero;
-                dustEmitter.transform.position = zero;
+                contactPosition = hitPoint.point;
+                chunkEmitter.transform.position = contactPosition;
+                dustEmitter.transform.position = contactPosition;
             }
             onRock = true;
         }
@@ -329,9 +329,9 @@ public class Dust_Tire : MonoBehaviour
             if (col.contacts.Length>0)
             {
                 hitPoint = col.contacts[0];
-                zero = hitPoint.point;
-                chunkEmitter.transform.position = zero;
-                dustEmitter.transform.position = zero;
+                contactPosition = hitPoint.point;
+                chunkEmitter.transform.position = contactPosition;
+                dustEmitter.transform.position = contactPosition;
             }
             onDirt = true;
         }
