@@ -24,7 +24,7 @@ public class CurrentRaceLabel : MonoBehaviour {
       }
     }
     else {
-      label.text = GameManager.GetSelectedTrackName(false).ToString().ToUpper().Replace('_', ' ');
+      label.text = GameManager.GetSelectedTrackName(false).ToUpper().Replace('_', ' ');
     }
     
   }

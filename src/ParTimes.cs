@@ -74,9 +74,9 @@ public class ParTimes : MonoBehaviour
 	{
 		// The selected track name must be a key in timeTrials; a missing key throws. The stored
 		// ints are whole seconds passed to CalcTimeString.
-		gold.text = Utilities.CalcTimeString((float)timeTrials[GameManager.GetSelectedTrackName(isTicketRace: false)].gold);
-		silver.text = Utilities.CalcTimeString((float)timeTrials[GameManager.GetSelectedTrackName(isTicketRace: false)].silver);
-		bronze.text = Utilities.CalcTimeString((float)timeTrials[GameManager.GetSelectedTrackName(isTicketRace: false)].bronze);
+		gold.text = Utilities.CalcTimeString(timeTrials[GameManager.GetSelectedTrackName(isTicketRace: false)].gold);
+		silver.text = Utilities.CalcTimeString(timeTrials[GameManager.GetSelectedTrackName(isTicketRace: false)].silver);
+		bronze.text = Utilities.CalcTimeString(timeTrials[GameManager.GetSelectedTrackName(isTicketRace: false)].bronze);
 	}
 	
 	/// <summary>
