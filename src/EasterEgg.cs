@@ -38,8 +38,6 @@ public class EasterEgg : MonoBehaviour {
 		    }
 		}	
 	}
-	
-	private static Dictionary<string,int> ct;
 
 	void OnTriggerEnter() {
 		shouldCheck = true;
