@@ -134,7 +134,7 @@ public class GameState : MonoBehaviour {
         {
             z = 0;
         }
-        vehicleHolder.transform.position += new Vector3(0f, 1f + minY, (float)z);
+        vehicleHolder.transform.position += new Vector3(0f, 1f + minY, z);
         activeVehicle = Instantiate(Resources.Load("Models/" + VehicleManager.SelectedVehicle.ToString()), vehicleHolder.transform.position, Quaternion.Euler(0f, 180f, 0f)) as GameObject;
         activeVehicle.GetComponent<ConfigurableJoint>().connectedBody = vehicleHolder.rigidbody;
         activeVehicle.transform.parent = vehicleHolder.transform;
@@ -155,22 +155,22 @@ public class GameState : MonoBehaviour {
         List<GameObject> rearWheels = vehicle.rearSusp;
         foreach (GameObject susp in frontWheels)
         {
-            VehicleManager.front.spring = ((frontStiffness / (frontWheels.Count)) * Tuning.stiffnessMultiplier);
-            VehicleManager.front.damper = ((frontDampening / (frontWheels.Count)) * Tuning.dampeningMultiplier);
+            VehicleManager.front.spring = frontStiffness / frontWheels.Count * Tuning.stiffnessMultiplier;
+            VehicleManager.front.damper = frontDampening / frontWheels.Count * Tuning.dampeningMultiplier;
             ConfigurableJoint configuration = susp.GetComponent<ConfigurableJoint>();
             configuration.angularZLimit = VehicleManager.front;
-            VehicleManager.front.spring = ((frontStiffness / (frontWheels.Count)));
-            VehicleManager.front.damper = ((frontDampening / (frontWheels.Count)));
+            VehicleManager.front.spring = frontStiffness / frontWheels.Count;
+            VehicleManager.front.damper = frontDampening / frontWheels.Count;
             configuration.linearLimit = VehicleManager.front;
         }
         foreach (GameObject susp in rearWheels)
         {
-            VehicleManager.rear.spring = ((rearStiffness / (rearWheels.Count)) * Tuning.stiffnessMultiplier);
-            VehicleManager.rear.damper = ((rearDampening / (rearWheels.Count)) * Tuning.dampeningMultiplier);
+            VehicleManager.rear.spring = rearStiffness / rearWheels.Count * Tuning.stiffnessMultiplier;
+            VehicleManager.rear.damper = rearDampening / rearWheels.Count * Tuning.dampeningMultiplier;
             ConfigurableJoint configuration = susp.GetComponent<ConfigurableJoint>();
             configuration.angularZLimit = VehicleManager.rear;
-            VehicleManager.rear.spring = ((rearStiffness / (rearWheels.Count)));
-            VehicleManager.rear.damper = ((rearDampening / (rearWheels.Count)));
+            VehicleManager.rear.spring = rearStiffness / rearWheels.Count;
+            VehicleManager.rear.damper = rearDampening / rearWheels.Count;
             configuration.linearLimit = VehicleManager.rear;
         }
     }
@@ -200,7 +200,7 @@ public class GameState : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.05f);
 		activeLevel = new GameObject("ActiveLevel");
-		GameObject temp = Instantiate(Resources.Load("VALMELIA/" + selectedLevel)) as GameObject;
+		Instantiate(Resources.Load("VALMELIA/" + selectedLevel));
     } 
 
 	IEnumerator TurnOffLoading()
