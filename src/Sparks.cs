@@ -5,7 +5,4 @@ using UnityEngine;
 
 public class Sparks : MonoBehaviour
 {
-	public Sparks()
-	{
-	}
 }

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TurnOffRestoreForAndroid : MonoBehaviour {
 
-	public TurnOffRestoreForAndroid()
-	{
-	}
-	
 	void OnEnable () 
 	{
 		if(Application.platform == RuntimePlatform.Android)
