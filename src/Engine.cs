@@ -91,8 +91,8 @@ public class Engine : MonoBehaviour
 	public void SetRPM(EngineStatus status)
 	{
 		// Clamps the absolute RPM to at most maxRPM, then raises any value under 500 to 500.
-		rpm = ((!(Mathf.Abs(status.rpm) > maxRPM)) ? Mathf.Abs(status.rpm) : maxRPM);
-		rpm = ((!(rpm < 500f)) ? rpm : 500f);
+		rpm = Mathf.Abs(status.rpm) > maxRPM ? maxRPM : Mathf.Abs(status.rpm);
+		rpm = rpm < 500f ? 500f : rpm;
 	}
 
     private void SetClips(ref AudioSource lower, ref AudioSource higher, AudioClip lowClip, AudioClip hiClip)

@@ -85,8 +85,8 @@ public class SeasonStatusDisplay : MonoBehaviour {
 		NGUITools.SetActive(season2Panel, false);
 		NGUITools.SetActive(season3Panel, false);
 		
-		switch((int)CareerManager.CareerProgress) {
-			case (int)Season.Season_1:
+		switch(CareerManager.CareerProgress) {
+			case Season.Season_1:
 				int season1NextRaceIndex = (int)CareerManager.Season1Progress;
 				SetTrackToSpawn(CareerManager.Season1Progress.ToString());
 				ShowSeasonStatus(season1, season1NextRaceIndex);
@@ -94,7 +94,7 @@ public class SeasonStatusDisplay : MonoBehaviour {
 				VehicleManager.SelectedVehicle = Vehicles.Stock;
 				break;
 				
-			case (int)Season.Season_2:
+			case Season.Season_2:
 				int season2NextRaceIndex = (int)CareerManager.Season2Progress;
 				SetTrackToSpawn(CareerManager.Season2Progress.ToString());
 				ShowSeasonStatus(season2, season2NextRaceIndex);
@@ -102,7 +102,7 @@ public class SeasonStatusDisplay : MonoBehaviour {
 				VehicleManager.SelectedVehicle = Vehicles.Modified;
 				break;
 				
-			case (int)Season.Season_3:
+			case Season.Season_3:
 				int season3NextRaceIndex = (int)CareerManager.Season3Progress;
 				SetTrackToSpawn(CareerManager.Season3Progress.ToString());
 				ShowSeasonStatus(season3, season3NextRaceIndex);
