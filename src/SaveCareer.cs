@@ -54,81 +54,81 @@ public class SaveCareer : MonoBehaviour
 		switch (CareerManager.CareerProgress)
 		{
 			case Season.Season_1:
-				int amount1 = (int)CareerManager.Season1Progress;
+				int raceIndex = (int)CareerManager.Season1Progress;
 
-				amount1 += amount;
+				raceIndex += amount;
 
-				if (amount1 > System.Enum.GetNames(typeof(Season1)).Length - 1)
+				if (raceIndex > System.Enum.GetNames(typeof(Season1)).Length - 1)
 				{
-					amount1 = 1;
+					raceIndex = 1;
 					CareerManager.CareerProgress = Season.Season_2;
-					CareerManager.Season2Progress = (Season2)amount1;
-					CareerManager.Season1Progress = (Season1)amount1;
+					CareerManager.Season2Progress = (Season2)raceIndex;
+					CareerManager.Season1Progress = (Season1)raceIndex;
 					GameManager.isFinalOfSeries = true;
 				}
-				else if (amount1 < 1)
+				else if (raceIndex < 1)
 				{
-					amount1 = System.Enum.GetNames(typeof(Season3)).Length - 1;
+					raceIndex = System.Enum.GetNames(typeof(Season3)).Length - 1;
 					CareerManager.CareerProgress = Season.Season_3;
-					CareerManager.Season3Progress = (Season3)amount1;
+					CareerManager.Season3Progress = (Season3)raceIndex;
 					CareerManager.Season1Progress = Season1.Stampede_1;
 				}
 				else
 				{
-					CareerManager.Season1Progress = (Season1)amount1;
+					CareerManager.Season1Progress = (Season1)raceIndex;
 				}
 
 				break;
 			case Season.Season_2:
-				amount1 = (int)CareerManager.Season2Progress;
+				raceIndex = (int)CareerManager.Season2Progress;
 
-				amount1 += amount;
+				raceIndex += amount;
 
-				if (amount1 > System.Enum.GetNames(typeof(Season2)).Length - 1)
+				if (raceIndex > System.Enum.GetNames(typeof(Season2)).Length - 1)
 				{
-					amount1 = 1;
+					raceIndex = 1;
 					CareerManager.CareerProgress = Season.Season_3;
-					CareerManager.Season3Progress = (Season3)amount1;
-					CareerManager.Season2Progress = (Season2)amount1;
+					CareerManager.Season3Progress = (Season3)raceIndex;
+					CareerManager.Season2Progress = (Season2)raceIndex;
 
 					GameManager.isFinalOfSeries = true;
 				}
-				else if (amount1 < 1)
+				else if (raceIndex < 1)
 				{
-					amount1 = System.Enum.GetNames(typeof(Season1)).Length - 1;
+					raceIndex = System.Enum.GetNames(typeof(Season1)).Length - 1;
 					CareerManager.CareerProgress = Season.Season_1;
-					CareerManager.Season1Progress = (Season1)amount1;
+					CareerManager.Season1Progress = (Season1)raceIndex;
 					CareerManager.Season2Progress = Season2.Stampede_1;
 				}
 				else
 				{
-					CareerManager.Season2Progress = (Season2)amount1;
+					CareerManager.Season2Progress = (Season2)raceIndex;
 				}
 
 				break;
 			case Season.Season_3:
-				amount1 = (int)CareerManager.Season3Progress;
+				raceIndex = (int)CareerManager.Season3Progress;
 
-				amount1 += amount;
+				raceIndex += amount;
 
-				if (amount1 > System.Enum.GetNames(typeof(Season3)).Length - 1)
+				if (raceIndex > System.Enum.GetNames(typeof(Season3)).Length - 1)
 				{
-					amount1 = 1;
+					raceIndex = 1;
 					CareerManager.CareerProgress = Season.Season_1;
-					CareerManager.Season3Progress = (Season3)amount1;
-					CareerManager.Season1Progress = (Season1)amount1;
+					CareerManager.Season3Progress = (Season3)raceIndex;
+					CareerManager.Season1Progress = (Season1)raceIndex;
 					GameManager.isFinalOfSeries = true;
 				}
-				else if (amount1 < 1)
+				else if (raceIndex < 1)
 				{
-					amount1 = System.Enum.GetNames(typeof(Season2)).Length - 1;
+					raceIndex = System.Enum.GetNames(typeof(Season2)).Length - 1;
 					CareerManager.CareerProgress = Season.Season_2;
-					CareerManager.Season2Progress = (Season2)amount1;
+					CareerManager.Season2Progress = (Season2)raceIndex;
 					CareerManager.Season3Progress = Season3.Stampede_1;
 				}
 				else
 				{
-					CareerManager.Season3Progress = (Season3)amount1;
+					CareerManager.Season3Progress = (Season3)raceIndex;
 				}
 				break;
 		}
