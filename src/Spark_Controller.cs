@@ -23,10 +23,6 @@ public class Spark_Controller : MonoBehaviour
 
 	private List<Transform> dirtsTransforms = new List<Transform>();
 
-	public Spark_Controller()
-	{
-	}
-
 	private void Start()
 	{
 		// Start must run before any collision, because the pools stay empty until these loops fill

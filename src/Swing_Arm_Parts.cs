@@ -15,10 +15,6 @@ public class Swing_Arm_Parts : MonoBehaviour
 
 	public Transform vehicleMain;
 
-	public Swing_Arm_Parts()
-	{
-	}
-
 	private void Start()
 	{
 	}

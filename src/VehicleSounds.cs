@@ -167,10 +167,6 @@ public class VehicleSounds : MonoBehaviour
 	/// </summary>
 	private float velocity;
 
-	public VehicleSounds()
-	{
-	}
-
 	/// <summary>
 	/// Adds a child object with an AudioSource at the given local position and returns the source.
 	/// Looping sources begin at zero volume and stay silent until Update sets their volume.
