@@ -29,17 +29,17 @@ public class Spark_Controller : MonoBehaviour
 		// them. Each prefab needs a ParticleSystem on its root.
 		for (int i = 0; i < 10; i++)
 		{
-			Transform transform = UnityEngine.Object.Instantiate(this.sparkPrefab) as Transform;
-			transform.parent = base.transform;
-			this.sparksTransforms.Add(transform);
-			this.sparksPS.Add(transform.GetComponent<ParticleSystem>());
+			Transform spark = UnityEngine.Object.Instantiate(this.sparkPrefab) as Transform;
+			spark.parent = base.transform;
+			this.sparksTransforms.Add(spark);
+			this.sparksPS.Add(spark.GetComponent<ParticleSystem>());
 		}
 		for (int j = 0; j < 10; j++)
 		{
-			Transform transform1 = UnityEngine.Object.Instantiate(this.dirtPrefab) as Transform;
-			transform1.parent = base.transform;
-			this.dirtsTransforms.Add(transform1);
-			this.dirtsPS.Add(transform1.GetComponent<ParticleSystem>());
+			Transform dirt = UnityEngine.Object.Instantiate(this.dirtPrefab) as Transform;
+			dirt.parent = base.transform;
+			this.dirtsTransforms.Add(dirt);
+			this.dirtsPS.Add(dirt.GetComponent<ParticleSystem>());
 		}
 	}
 
@@ -50,9 +50,9 @@ public class Spark_Controller : MonoBehaviour
 		{
 			if (collision.gameObject.layer == 28)
 			{
-				ContactPoint item = collision.contacts[0];
-				Quaternion quaternion = Quaternion.FromToRotation(Vector3.up, item.normal);
-				Vector3 point = item.point;
+				ContactPoint contact = collision.contacts[0];
+				Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
+				Vector3 point = contact.point;
 				for (int i = 0; i < this.sparksTransforms.Count; i++)
 				{
 					// If all ten systems are still playing, this impact shows nothing. Systems are
@@ -60,7 +60,7 @@ public class Spark_Controller : MonoBehaviour
 					if (this.sparksPS[i].isStopped)
 					{
 						this.sparksPS[i].Play();
-						this.sparksTransforms[i].rotation = quaternion;
+						this.sparksTransforms[i].rotation = rotation;
 						this.sparksTransforms[i].position = point;
 						break;
 					}
@@ -68,16 +68,16 @@ public class Spark_Controller : MonoBehaviour
 			}
 			else if (collision.gameObject.layer == 27)
 			{
-				ContactPoint contactPoint = collision.contacts[0];
-				Quaternion quaternion1 = Quaternion.FromToRotation(Vector3.up, contactPoint.normal);
-				Vector3 point1 = contactPoint.point;
+				ContactPoint contact = collision.contacts[0];
+				Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
+				Vector3 point = contact.point;
 				for (int j = 0; j < this.dirtsTransforms.Count; j++)
 				{
 					if (this.dirtsPS[j].isStopped)
 					{
 						this.dirtsPS[j].Play();
-						this.dirtsTransforms[j].rotation = quaternion1;
-						this.dirtsTransforms[j].position = point1;
+						this.dirtsTransforms[j].rotation = rotation;
+						this.dirtsTransforms[j].position = point;
 						break;
 					}
 				}

@@ -21,9 +21,9 @@ public class Swing_Arm_Parts : MonoBehaviour
 
 	private void Update()
 	{
-		float single = base.transform.localPosition.y - this.suspension.localPosition.y;
-		float single1 = 57.29578f * Mathf.Atan2(single, 1f);
-		base.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, -single1));
+		float heightGap = base.transform.localPosition.y - this.suspension.localPosition.y;
+		float angle = 57.29578f * Mathf.Atan2(heightGap, 1f);
+		base.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, -angle));
 		this.shockBottom.localPosition = new Vector3(this.shockBottom.localPosition.x, this.suspension.localPosition.y, this.shockBottom.localPosition.z);
 	}
 }
