@@ -174,27 +174,27 @@ public class VehicleSounds : MonoBehaviour
 	/// </summary>
 	private AudioSource CreateAudioSource(AudioClip clip, bool loop, bool playImmediately, Vector3 position)
 	{
-		GameObject gameObject = new GameObject("audio");
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localPosition = position;
-		gameObject.transform.localRotation = Quaternion.identity;
-		gameObject.AddComponent(typeof(AudioSource));
-		gameObject.audio.clip = clip;
-		gameObject.audio.playOnAwake = false;
+		GameObject audioObject = new GameObject("audio");
+		audioObject.transform.parent = base.transform;
+		audioObject.transform.localPosition = position;
+		audioObject.transform.localRotation = Quaternion.identity;
+		audioObject.AddComponent(typeof(AudioSource));
+		audioObject.audio.clip = clip;
+		audioObject.audio.playOnAwake = false;
 		if (!loop)
 		{
-			gameObject.audio.loop = false;
+			audioObject.audio.loop = false;
 		}
 		else
 		{
-			gameObject.audio.volume = GameManager.SFX * 0f;
-			gameObject.audio.loop = true;
+			audioObject.audio.volume = GameManager.SFX * 0f;
+			audioObject.audio.loop = true;
 		}
 		if (playImmediately)
 		{
-			gameObject.audio.Play();
+			audioObject.audio.Play();
 		}
-		return gameObject.audio;
+		return audioObject.audio;
 	}
 
 	/// <summary>
@@ -207,10 +207,9 @@ public class VehicleSounds : MonoBehaviour
 	private AnimationCurve CreateClipCurve(float maxRPM, float begin, float top1, float top2, float end)
 	{
 		Keyframe[] keyframeArray = new Keyframe[0];
-		float single = top1;
 		// This test comes first, so a band with top1 at zero uses templateIn even when top2 equals
 		// maxRPM.
-		if (single == 0f)
+		if (top1 == 0f)
 		{
 			keyframeArray = this.templateIn.keys;
 			keyframeArray[1].time = (top2 / maxRPM);
@@ -235,7 +234,7 @@ public class VehicleSounds : MonoBehaviour
 
 	private void OnDisable()
 	{
-		EventManager.OnEngineStart -= new EventManager.EngineStartHandler(this.StartEngine);
+		EventManager.OnEngineStart -= this.StartEngine;
 	}
 
 	/// <summary>
@@ -244,7 +243,7 @@ public class VehicleSounds : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		EventManager.OnEngineStart += new EventManager.EngineStartHandler(this.StartEngine);
+		EventManager.OnEngineStart += this.StartEngine;
 	}
 
 	/// <summary>
@@ -265,23 +264,23 @@ public class VehicleSounds : MonoBehaviour
 		this.noThrottleLowCurve = this.CreateClipCurve(this.maxRpm, 700f, 1200f, 2400f, 3100f);
 		this.noThrottleMidCurve = this.CreateClipCurve(this.maxRpm, 2400f, 3100f, 4250f, 5000f);
 		this.noThrottleHighCurve = this.CreateClipCurve(this.maxRpm, 4250f, 5000f, this.maxRpm, 0f);
-		Vector3 zero = Vector3.zero;
+		Vector3 engineLocalPosition = Vector3.zero;
 		if (this.enginePosition != null)
 		{
-			zero = base.transform.InverseTransformPoint(this.enginePosition.transform.position);
+			engineLocalPosition = base.transform.InverseTransformPoint(this.enginePosition.transform.position);
 		}
 		if (this.engineThrottleSourceHigh == null)
 		{
-			this.engineThrottleSourceIdle = this.CreateAudioSource(this.engineThrottleIdle, true, true, zero);
-			this.engineThrottleSourceLow = this.CreateAudioSource(this.engineThrottleLow, true, true, zero);
-			this.engineThrottleSourceMid = this.CreateAudioSource(this.engineThrottleMid, true, true, zero);
-			this.engineThrottleSourceHigh = this.CreateAudioSource(this.engineThrottleHigh, true, true, zero);
-			this.engineNoThrottleSourceIdle = this.CreateAudioSource(this.engineNoThrottleIdle, true, true, zero);
-			this.engineNoThrottleSourceLow = this.CreateAudioSource(this.engineNoThrottleLow, true, true, zero);
-			this.engineNoThrottleSourceMid = this.CreateAudioSource(this.engineNoThrottleMid, true, true, zero);
-			this.engineNoThrottleSourceHigh = this.CreateAudioSource(this.engineNoThrottleHigh, true, true, zero);
+			this.engineThrottleSourceIdle = this.CreateAudioSource(this.engineThrottleIdle, true, true, engineLocalPosition);
+			this.engineThrottleSourceLow = this.CreateAudioSource(this.engineThrottleLow, true, true, engineLocalPosition);
+			this.engineThrottleSourceMid = this.CreateAudioSource(this.engineThrottleMid, true, true, engineLocalPosition);
+			this.engineThrottleSourceHigh = this.CreateAudioSource(this.engineThrottleHigh, true, true, engineLocalPosition);
+			this.engineNoThrottleSourceIdle = this.CreateAudioSource(this.engineNoThrottleIdle, true, true, engineLocalPosition);
+			this.engineNoThrottleSourceLow = this.CreateAudioSource(this.engineNoThrottleLow, true, true, engineLocalPosition);
+			this.engineNoThrottleSourceMid = this.CreateAudioSource(this.engineNoThrottleMid, true, true, engineLocalPosition);
+			this.engineNoThrottleSourceHigh = this.CreateAudioSource(this.engineNoThrottleHigh, true, true, engineLocalPosition);
 			this.transmissionSource = this.CreateAudioSource(this.transmission, true, true, Vector3.zero);
-			this.startEngineSource = this.CreateAudioSource(this.startEngine, true, false, zero);
+			this.startEngineSource = this.CreateAudioSource(this.startEngine, true, false, engineLocalPosition);
 			this.startEngineSource.volume = GameManager.SFX * this.startEngineVolume;
 			this.startEngineSource.pitch = this.startEnginePitch;
 			// Non-looping source. Update plays the shift clip through it with PlayOneShot.
@@ -309,7 +308,7 @@ public class VehicleSounds : MonoBehaviour
 			// With Time.deltaTime as the lerp factor, velocity closes about that fraction of its
 			// gap to the wheel speed each frame.
 			this.velocity = Mathf.Lerp(this.velocity, this.carController.CurrentAngularVelocity, Time.deltaTime);
-			float single = 0f;
+			float targetLoad = 0f;
 			// Chooses a target load by comparing the negated inputThrottle with the smoothed
 			// velocity. Zero input gives 0, input more than 10 above velocity gives 1, input more
 			// than 10 below gives 0, and input within 10 either way gives 0.5. Example: velocity
@@ -317,57 +316,57 @@ public class VehicleSounds : MonoBehaviour
 			// matches none of the cases and leaves the target at 0.
 			if (-this.carController.inputThrottle == 0f)
 			{
-				single = 0f;
+				targetLoad = 0f;
 			}
 			else if (this.velocity + 10f < -this.carController.inputThrottle)
 			{
-				single = 1f;
+				targetLoad = 1f;
 			}
 			else if (this.velocity - 10f > -this.carController.inputThrottle)
 			{
-				single = 0f;
+				targetLoad = 0f;
 			}
 			else if (this.velocity + 10f > -this.carController.inputThrottle && this.velocity - 10f < -this.carController.inputThrottle)
 			{
-				single = 0.5f;
+				targetLoad = 0.5f;
 			}
-			this.loadThrottle = Mathf.Lerp(this.loadThrottle, single, Time.deltaTime * 2f);
+			this.loadThrottle = Mathf.Lerp(this.loadThrottle, targetLoad, Time.deltaTime * 2f);
 			// The off bank aims at 1.2 minus the target, so it settles at 0.2 when the target is 1
 			// and at 1.2 when the target is 0. Both banks ease at twice deltaTime.
-			this.loadNoThrottle = Mathf.Lerp(this.loadNoThrottle, 1.2f - single, Time.deltaTime * 2f);
+			this.loadNoThrottle = Mathf.Lerp(this.loadNoThrottle, 1.2f - targetLoad, Time.deltaTime * 2f);
 			// RPM is clamped to 200 through maxRpm + 200 and divided by maxRpm. With 6000, the
 			// curve input runs from about 0.033 to about 1.033, and the pitch input, three times
 			// larger, runs from 0.1 to 3.1.
-			float single1 = Mathf.Clamp(this.carController.EngineRPM, 200f, this.maxRpm + 200f) / this.maxRpm;
-			float single2 = Mathf.Clamp(this.carController.EngineRPM, 200f, this.maxRpm + 200f) / this.maxRpm * 3f;
-			float single3 = this.throttleIdleCurve.Evaluate(single1);
+			float curveInput = Mathf.Clamp(this.carController.EngineRPM, 200f, this.maxRpm + 200f) / this.maxRpm;
+			float pitchInput = Mathf.Clamp(this.carController.EngineRPM, 200f, this.maxRpm + 200f) / this.maxRpm * 3f;
+			float bandVolume = this.throttleIdleCurve.Evaluate(curveInput);
 			// Each volume is the global SFX level times the band curve at this RPM times the bank
 			// load times the bank volume.
-			this.engineThrottleSourceIdle.volume = GameManager.SFX * single3 * this.loadThrottle * this.engineThrottleVolume;
+			this.engineThrottleSourceIdle.volume = GameManager.SFX * bandVolume * this.loadThrottle * this.engineThrottleVolume;
 			// Idle clips use the raw pitch value while the other bands add 0.5. At 3000 RPM with a
 			// factor of 1, idle plays at pitch 1.5 and the other bands at 2.0.
-			this.engineThrottleSourceIdle.pitch = this.engineThrottlePitchFactor * single2;
-			single3 = this.throttleLowCurve.Evaluate(single1);
-			this.engineThrottleSourceLow.volume = GameManager.SFX * single3 * this.loadThrottle * this.engineThrottleVolume;
-			this.engineThrottleSourceLow.pitch = 0.5f + this.engineThrottlePitchFactor * single2;
-			single3 = this.throttleMidCurve.Evaluate(single1);
-			this.engineThrottleSourceMid.volume = GameManager.SFX * single3 * this.loadThrottle * this.engineThrottleVolume;
-			this.engineThrottleSourceMid.pitch = 0.5f + this.engineThrottlePitchFactor * single2;
-			single3 = this.throttleHighCurve.Evaluate(single1);
-			this.engineThrottleSourceHigh.volume = GameManager.SFX * single3 * this.loadThrottle * this.engineThrottleVolume;
-			this.engineThrottleSourceHigh.pitch = 0.5f + this.engineThrottlePitchFactor * single2;
-			single3 = this.noThrottleIdleCurve.Evaluate(single1);
-			this.engineNoThrottleSourceIdle.volume = GameManager.SFX * single3 * this.loadNoThrottle * this.engineNoThrottleVolume;
-			this.engineNoThrottleSourceIdle.pitch = this.engineNoThrottlePitchFactor * single2;
-			single3 = this.noThrottleLowCurve.Evaluate(single1);
-			this.engineNoThrottleSourceLow.volume = GameManager.SFX * single3 * this.loadNoThrottle * this.engineNoThrottleVolume;
-			this.engineNoThrottleSourceLow.pitch = 0.5f + this.engineNoThrottlePitchFactor * single2;
-			single3 = this.noThrottleMidCurve.Evaluate(single1);
-			this.engineNoThrottleSourceMid.volume = GameManager.SFX * single3 * this.loadNoThrottle * this.engineNoThrottleVolume;
-			this.engineNoThrottleSourceMid.pitch = 0.5f + this.engineNoThrottlePitchFactor * single2;
-			single3 = this.noThrottleHighCurve.Evaluate(single1);
-			this.engineNoThrottleSourceHigh.volume = GameManager.SFX * single3 * this.loadNoThrottle * this.engineNoThrottleVolume;
-			this.engineNoThrottleSourceHigh.pitch = 0.5f + this.engineNoThrottlePitchFactor * single2;
+			this.engineThrottleSourceIdle.pitch = this.engineThrottlePitchFactor * pitchInput;
+			bandVolume = this.throttleLowCurve.Evaluate(curveInput);
+			this.engineThrottleSourceLow.volume = GameManager.SFX * bandVolume * this.loadThrottle * this.engineThrottleVolume;
+			this.engineThrottleSourceLow.pitch = 0.5f + this.engineThrottlePitchFactor * pitchInput;
+			bandVolume = this.throttleMidCurve.Evaluate(curveInput);
+			this.engineThrottleSourceMid.volume = GameManager.SFX * bandVolume * this.loadThrottle * this.engineThrottleVolume;
+			this.engineThrottleSourceMid.pitch = 0.5f + this.engineThrottlePitchFactor * pitchInput;
+			bandVolume = this.throttleHighCurve.Evaluate(curveInput);
+			this.engineThrottleSourceHigh.volume = GameManager.SFX * bandVolume * this.loadThrottle * this.engineThrottleVolume;
+			this.engineThrottleSourceHigh.pitch = 0.5f + this.engineThrottlePitchFactor * pitchInput;
+			bandVolume = this.noThrottleIdleCurve.Evaluate(curveInput);
+			this.engineNoThrottleSourceIdle.volume = GameManager.SFX * bandVolume * this.loadNoThrottle * this.engineNoThrottleVolume;
+			this.engineNoThrottleSourceIdle.pitch = this.engineNoThrottlePitchFactor * pitchInput;
+			bandVolume = this.noThrottleLowCurve.Evaluate(curveInput);
+			this.engineNoThrottleSourceLow.volume = GameManager.SFX * bandVolume * this.loadNoThrottle * this.engineNoThrottleVolume;
+			this.engineNoThrottleSourceLow.pitch = 0.5f + this.engineNoThrottlePitchFactor * pitchInput;
+			bandVolume = this.noThrottleMidCurve.Evaluate(curveInput);
+			this.engineNoThrottleSourceMid.volume = GameManager.SFX * bandVolume * this.loadNoThrottle * this.engineNoThrottleVolume;
+			this.engineNoThrottleSourceMid.pitch = 0.5f + this.engineNoThrottlePitchFactor * pitchInput;
+			bandVolume = this.noThrottleHighCurve.Evaluate(curveInput);
+			this.engineNoThrottleSourceHigh.volume = GameManager.SFX * bandVolume * this.loadNoThrottle * this.engineNoThrottleVolume;
+			this.engineNoThrottleSourceHigh.pitch = 0.5f + this.engineNoThrottlePitchFactor * pitchInput;
 			// ShiftTriggered is cleared only when the sound actually plays. A shift raised during
 			// the cooldown is therefore kept and sounds once lastShift has passed.
 			if (this.carController.ShiftTriggered && Time.time > this.lastShift)
