@@ -55,10 +55,10 @@ public static class CpuRaceResults {
     /// times.
     /// </summary>
     public static List<float> GetTimes(float baseGoldTimeInSeconds) {
-        int[] array = (int[]) Enum.GetValues(typeof (Splits));
+        int[] splits = (int[]) Enum.GetValues(typeof (Splits));
         var times = new List<float>();
         for (int i = 1; i <= 20; i++) {
-            times.Add(GetTime(baseGoldTimeInSeconds, array[i]));
+            times.Add(GetTime(baseGoldTimeInSeconds, splits[i]));
         }
 
         times.Sort();
@@ -71,12 +71,10 @@ public static class CpuRaceResults {
     /// per split unit.
     /// </summary>
     private static float GetTime(float baseGoldTimeInSeconds, int placeSplit) {
-        var split = 0f;
         float timeLimit = 2 * 60f;
         float increment = baseGoldTimeInSeconds / timeLimit;
-        split = baseGoldTimeInSeconds + placeSplit * increment +
+        return baseGoldTimeInSeconds + placeSplit * increment +
                 UnityEngine.Random.Range(0, placeSplit / 2.0f);
-        return split;
     }
 
     /// <summary>
@@ -260,8 +258,8 @@ public class CpuDriver {
         int retirementChance = 15;
         // A roll of 0 to 15 out of 0 to 99 (16 percent) adds 60 to the weight, on top of the flat
         // 50.
-        int rand = this.rand.Next(0, 100);
-        if (rand <= retirementChance) {
+        int roll = this.rand.Next(0, 100);
+        if (roll <= retirementChance) {
             dnfChance = 60;
         }
 

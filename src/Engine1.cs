@@ -157,7 +157,7 @@ public class Engine1 : MonoBehaviour
 		// add up to 5 s of frame time, t is 0.01; from 500 s on, Lerp clamps t to 1 and rpm
 		// matches the reported value. Values under 500 are raised to 500.
 		rpm = Mathf.Lerp(rpm, Mathf.Abs(status.rpm), timePassed / 500f);
-		rpm = ((!(rpm < 500f)) ? rpm : 500f);
+		rpm = ((rpm < 500f) ? 500f : rpm);
 		throttleDown = status.isThrottleDown;
 	}
 }

@@ -35,11 +35,11 @@ public class GameStateTutorial : MonoBehaviour {
 
   void OnEnable()
   {
-    InTutorialMonitor inT = skipTutorial.AddComponent<InTutorialMonitor>();
-    inT.AddAchievement(AchievementManager.SkipTutorial);
+    InTutorialMonitor skipMonitor = skipTutorial.AddComponent<InTutorialMonitor>();
+    skipMonitor.AddAchievement(AchievementManager.SkipTutorial);
 
-    InTutorialMonitor inT1 = finishTutorial.AddComponent<InTutorialMonitor>();
-    inT1.AddAchievement(AchievementManager.CompleteTutorial);
+    InTutorialMonitor finishMonitor = finishTutorial.AddComponent<InTutorialMonitor>();
+    finishMonitor.AddAchievement(AchievementManager.CompleteTutorial);
     EventManager.OnFinished += OnFinishedListener;
   }
 
