@@ -24,10 +24,6 @@ public class SwingArm : MonoBehaviour
 
 	private Transform thisParent;
 
-	public SwingArm()
-	{
-	}
-
 	private void Start()
 	{
 		this.link = base.transform.GetChild(0);
@@ -37,10 +33,10 @@ public class SwingArm : MonoBehaviour
 
 	private void Update()
 	{
-		float single = Vector3.Distance(this.axlePoint.position, base.transform.position);
+		float distance = Vector3.Distance(this.axlePoint.position, base.transform.position);
 		// Example: a mesh height of 2 and a distance of 3 give a y scale of 1.5.
-		float single1 = single / this.startLength;
-		this.link.localScale = new Vector3(this.link.localScale.x, single1, this.link.localScale.z);
+		float lengthScale = distance / this.startLength;
+		this.link.localScale = new Vector3(this.link.localScale.x, lengthScale, this.link.localScale.z);
 		if (this.isRight)
 		{
 			base.transform.localRotation = Quaternion.LookRotation(this.thisParent.InverseTransformDirection(this.axlePoint.position - base.transform.position)) * Quaternion.Euler(this.rotation);

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class Value_Tester : MonoBehaviour
 {
-    int displayObject;
+    int displayValue;
     
     void Start()
     {
@@ -15,11 +15,11 @@ public class Value_Tester : MonoBehaviour
 
     void Update()
     {
-        guiText.text = displayObject.ToString();
+        guiText.text = displayValue.ToString();
     }
 
-    public void Display(int obj)
+    public void Display(int value)
     {
-        displayObject = obj;
+        displayValue = value;
     }
 }
