@@ -163,7 +163,7 @@ public static class SaveManager
 		{
 			savedTime = PlayerPrefs.GetFloat(driverName + "EventTime");
 		}
-		return (float)savedTime;
+		return savedTime;
 	}
 	
 	public static int GetCurrentSeasonStatusPerDriver(string driverName)
@@ -181,8 +181,7 @@ public static class SaveManager
 		if(PlayerPrefs.HasKey(string.Format("RecordTime,{0},{1},{2}", level.ToString(), track.ToString(), timeNumber.ToString())))
 		{
 			string key = string.Format("RecordTime,{0},{1},{2}",level.ToString(), track.ToString(), timeNumber.ToString());
-			var newTime = (float)PlayerPrefs.GetInt(key) / 1000;
-			return newTime;
+			return (float)PlayerPrefs.GetInt(key) / 1000;
 		}
 		
 		return -1;

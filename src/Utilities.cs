@@ -10,7 +10,7 @@ public static class Utilities
 {	
 	public static string CalcTimeString(float time) 
 	{
-		var fromSeconds = TimeSpan.FromSeconds((double)time);
+		var fromSeconds = TimeSpan.FromSeconds(time);
 		string stringReturn;
 		
 		if(fromSeconds.Minutes > 9)
