@@ -140,67 +140,67 @@ public static class AchievementManager
 		
 		//get all stampede par times
 		GameManager.SelectedLevel = Levels.Stampede;
-		int vehicle = 1;
+		int track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(Stampede)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) >= 1)
 			{
 				numberOfParsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all badlands par times
 		GameManager.SelectedLevel = Levels.Badlands;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(Badlands)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) >= 1)
 			{
 				numberOfParsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all england par times
 		GameManager.SelectedLevel = Levels.England;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(England)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) >= 1)
 			{
 				numberOfParsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all KOH par times
 		GameManager.SelectedLevel = Levels.KOH;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(KOH)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) >= 1)
 			{
 				numberOfParsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all Baja par times
 		GameManager.SelectedLevel = Levels.Baja;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(Baja)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) >= 1)
 			{
 				numberOfParsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		if(numberOfParsEarned == 32 && GameManager.GPGSSignedIn)
@@ -223,67 +223,67 @@ public static class AchievementManager
 		
 		//get all stampede gold times
 		GameManager.SelectedLevel = Levels.Stampede;
-		int vehicle = 1;
+		int track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(Stampede)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) == 3)
 			{
 				numberOfGoldsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all badlands gold times
 		GameManager.SelectedLevel = Levels.Badlands;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(Badlands)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) == 3)
 			{
 				numberOfGoldsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all england gold times
 		GameManager.SelectedLevel = Levels.England;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(England)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) == 3)
 			{
 				numberOfGoldsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all KOH gold times
 		GameManager.SelectedLevel = Levels.KOH;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(KOH)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) == 3)
 			{
 				numberOfGoldsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		
 		//get all Baja gold times
 		GameManager.SelectedLevel = Levels.Baja;
-		vehicle = 1;
+		track = 1;
 		foreach(string name in System.Enum.GetNames(typeof(Baja)))
 		{
-			GameManager.SelectedTrack = vehicle;
+			GameManager.SelectedTrack = track;
 			if(SaveManager.GetMedalEarned(GameManager.GetSelectedTrackName(false)) == 3)
 			{
 				numberOfGoldsEarned++;
 			}
-			vehicle++;
+			track++;
 		}
 		if(numberOfGoldsEarned == 32)
 		{
