@@ -92,29 +92,29 @@ public class TickerEffectForTruckAndLevels : MonoBehaviour
                 tempString = ControlsManager.ControlLayout.ToString();
                 break;
             case KindOfText.CareerNextRace:
-                switch ((int)CareerManager.CareerProgress)
+                switch (CareerManager.CareerProgress)
                 {
-                    case 1:
+                    case Season.Season_1:
                         tempString = CareerManager.Season1Progress.ToString();
                         break;
-                    case 2:
+                    case Season.Season_2:
                         tempString = CareerManager.Season2Progress.ToString();
                         break;
-                    case 3:
+                    case Season.Season_3:
                         tempString = CareerManager.Season3Progress.ToString();
                         break;
                 }
                 break;
             case KindOfText.Season:
-                switch ((int)CareerManager.CareerProgress)
+                switch (CareerManager.CareerProgress)
                 {
-                    case 1:
+                    case Season.Season_1:
                         tempString = "Season 1 - Stock Class";
                         break;
-                    case 2:
+                    case Season.Season_2:
                         tempString = "Season 2 - Modified Class";
                         break;
-                    case 3:
+                    case Season.Season_3:
                         tempString = "Season 3 - Unlimited Class";
                         break;
                 }
