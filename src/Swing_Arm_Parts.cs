@@ -22,7 +22,7 @@ public class Swing_Arm_Parts : MonoBehaviour
 	private void Update()
 	{
 		float heightGap = base.transform.localPosition.y - this.suspension.localPosition.y;
-		float angle = 57.29578f * Mathf.Atan2(heightGap, 1f);
+		float angle = Mathf.Rad2Deg * Mathf.Atan2(heightGap, 1f);
 		base.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, -angle));
 		this.shockBottom.localPosition = new Vector3(this.shockBottom.localPosition.x, this.suspension.localPosition.y, this.shockBottom.localPosition.z);
 	}
