@@ -121,16 +121,16 @@ public class PlayerCar1 : MonoBehaviour {
 	[HideInInspector] public bool blockThrottle = false;
 
 	void OnEnable(){
-		EventManager.OnFinished+= new EventManager.FinishedHandler(Finished);
-		EventManager.OnSetSpawn+= new EventManager.SetSpawnHandler(SetSpawn);
-		EventManager.OnThrottle+= new EventManager.ThrottleHandler(Throttle);
-		EventManager.OnReverse+= new EventManager.ReverseHandler(Reverse);
-		EventManager.OnReset+= new EventManager.ResetHandler(Reset);
-		EventManager.OnResetPressed+= new EventManager.IsTurnedAroundHandler(ResetVehicle);
-		EventManager.OnWheelsInContact+= new EventManager.WheelsInContactHandler(WheelsInContact);
-		EventManager.OnNextTrack+= new EventManager.NextTrackHandler(OnNextTrack);
-		EventManager.OnPreviousTrack+= new EventManager.PreviousTrackHandler(OnPreviousTrack);
-		EventManager.OnDamage+= new EventManager.DamageHandler(OnDamage);
+		EventManager.OnFinished+= Finished;
+		EventManager.OnSetSpawn+= SetSpawn;
+		EventManager.OnThrottle+= Throttle;
+		EventManager.OnReverse+= Reverse;
+		EventManager.OnReset+= Reset;
+		EventManager.OnResetPressed+= ResetVehicle;
+		EventManager.OnWheelsInContact+= WheelsInContact;
+		EventManager.OnNextTrack+= OnNextTrack;
+		EventManager.OnPreviousTrack+= OnPreviousTrack;
+		EventManager.OnDamage+= OnDamage;
 		SendMessage("SetMaxRPM", MaxEngineRPM, SendMessageOptions.DontRequireReceiver);
 
 		if(GameManager.ProMode == OptionsOnOff.On && GameManager.inMenu == false) {
@@ -140,16 +140,16 @@ public class PlayerCar1 : MonoBehaviour {
 	}
 
 	void OnDisable(){
-		EventManager.OnFinished-= new EventManager.FinishedHandler(Finished);
-		EventManager.OnSetSpawn-= new EventManager.SetSpawnHandler(SetSpawn);
-		EventManager.OnThrottle-= new EventManager.ThrottleHandler(Throttle);
-		EventManager.OnReverse-= new EventManager.ReverseHandler(Reverse);
-		EventManager.OnReset-= new EventManager.ResetHandler(Reset);
-		EventManager.OnResetPressed-= new EventManager.IsTurnedAroundHandler(ResetVehicle);
-		EventManager.OnWheelsInContact-= new EventManager.WheelsInContactHandler(WheelsInContact);
-		EventManager.OnNextTrack-= new EventManager.NextTrackHandler(OnNextTrack);
-		EventManager.OnPreviousTrack-= new EventManager.PreviousTrackHandler(OnPreviousTrack);
-		EventManager.OnDamage-= new EventManager.DamageHandler(OnDamage);
+		EventManager.OnFinished-= Finished;
+		EventManager.OnSetSpawn-= SetSpawn;
+		EventManager.OnThrottle-= Throttle;
+		EventManager.OnReverse-= Reverse;
+		EventManager.OnReset-= Reset;
+		EventManager.OnResetPressed-= ResetVehicle;
+		EventManager.OnWheelsInContact-= WheelsInContact;
+		EventManager.OnNextTrack-= OnNextTrack;
+		EventManager.OnPreviousTrack-= OnPreviousTrack;
+		EventManager.OnDamage-= OnDamage;
 	}
 
 	void Start () {

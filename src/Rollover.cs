@@ -6,13 +6,13 @@ public class Rollover : MonoBehaviour {
 	string[] tags = {"rock", "dirt"};
 
 	void OnEnable(){
-		EventManager.OnTurnAround+= new EventManager.TurnAroundShowHandler(Reset);
-		EventManager.OnReset+= new EventManager.ResetHandler(Reset);
+		EventManager.OnTurnAround+= Reset;
+		EventManager.OnReset+= Reset;
 	}
 
 	void OnDisable(){
-		EventManager.OnTurnAround-= new EventManager.TurnAroundShowHandler(Reset);
-		EventManager.OnReset-= new EventManager.ResetHandler(Reset);
+		EventManager.OnTurnAround-= Reset;
+		EventManager.OnReset-= Reset;
 	}
 
 	void Start () {

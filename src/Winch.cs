@@ -334,20 +334,20 @@ public class Winch : MonoBehaviour
 
 	private void OnDisable()
 	{
-		EventManager.OnWinchReel -= new EventManager.WinchReelHandler(this.Reel);
-		EventManager.OnReset -= new EventManager.ResetHandler(this.CancelWinch);
-		EventManager.OnBraking -= new EventManager.BrakingHandler(this.CancelWinch);
-		EventManager.OnThrottle -= new EventManager.ThrottleHandler(this.Throttle);
+		EventManager.OnWinchReel -= this.Reel;
+		EventManager.OnReset -= this.CancelWinch;
+		EventManager.OnBraking -= this.CancelWinch;
+		EventManager.OnThrottle -= this.Throttle;
 	}
 
 	private void OnEnable()
 	{
 		// Reset and braking events both cancel the winch. OnDisable removes the same four
 		// handlers.
-		EventManager.OnWinchReel += new EventManager.WinchReelHandler(this.Reel);
-		EventManager.OnReset += new EventManager.ResetHandler(this.CancelWinch);
-		EventManager.OnBraking += new EventManager.BrakingHandler(this.CancelWinch);
-		EventManager.OnThrottle += new EventManager.ThrottleHandler(this.Throttle);
+		EventManager.OnWinchReel += this.Reel;
+		EventManager.OnReset += this.CancelWinch;
+		EventManager.OnBraking += this.CancelWinch;
+		EventManager.OnThrottle += this.Throttle;
 	}
 
 	/// <summary>
