@@ -163,9 +163,8 @@ public static class CpuRaceResults {
 
     /// <summary>
     /// The player's slot is the index of the first sorted time the player beats, or the end when
-    /// the player beats none. The player's time
-    /// and entry are then inserted at that index into both lists, so times and drivers stay aligned
-    /// by index.
+    /// the player beats none. The player's time and entry are then inserted at that index into both
+    /// lists, so times and drivers stay aligned by index.
     /// </summary>
     public static void RunRound(float playerTime) {
         var goldTimes = GetTimes(CareerManager.BaseTime);

@@ -4,7 +4,6 @@
  * the matching web page. Entering and leaving the trigger switch the check on and off.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class EasterEgg : MonoBehaviour {
 
